@@ -136,6 +136,7 @@ namespace GirlFriendDeck
 			newDeckRow.デッキタイプ = calcName[currentCalcType];
 			newDeckRow.コスト = currentDeckRow.Cost;
 			newDeckRow.総発揮値 = currentDeckRow.Power;
+			data.デッキ情報.Addデッキ情報Row(newDeckRow);
 
 			foreach (var v in mainIDs)
 			{

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 
 namespace GirlFriendDeck.Systems
 {
+	using Systems = GirlFriendDeck; // CalcCommon lives in GirlFriendDeck
+
 	internal static class SystemSettings
 	{
 		// システム設定のバージョン
