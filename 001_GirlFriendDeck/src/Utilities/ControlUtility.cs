@@ -15,7 +15,7 @@ namespace GirlFriendDeck.Utilities
 
 		// Public Methods (10) 
 
-		public static T GetRowByItem<T>( Object item ) where T : class {
+		public static T GetRowByItem<T>( this Object item ) where T : class {
 			// Accepts either the row object itself or a DataRowView wrapping it; anything else
 			// yields null.
 			var value = item as T;
@@ -44,7 +44,7 @@ namespace GirlFriendDeck.Utilities
 			}
 		}
 
-		public static T GetParent<T>( FrameworkElement element ) where T : FrameworkElement {
+		public static T GetParent<T>( this FrameworkElement element ) where T : FrameworkElement {
 			for( ; ; ) {
 				// Walks the visual tree, falling back to the logical parent where the visual one
 				// is missing, until a T is found or both run out.
@@ -63,7 +63,7 @@ namespace GirlFriendDeck.Utilities
 			}
 		}
 
-		public static List<T> GetChilds<T>( Visual element ) where T : ContentControl {
+		public static List<T> GetChilds<T>( this Visual element ) where T : ContentControl {
 			var items = new List<T>( );
 			var childrenCount = VisualTreeHelper.GetChildrenCount( element );
 			if( childrenCount > 0 ) {
@@ -121,7 +121,7 @@ namespace GirlFriendDeck.Utilities
 			}
 		}
 
-		public static void SetComboBox<T>( ComboBox comboBox, SortOrder order = SortOrder.None ) {
+		public static void SetComboBox<T>( this ComboBox comboBox, SortOrder order = SortOrder.None ) {
 			var names = Enum.GetNames( typeof( T ) );
 			var values = Enum.GetValues( typeof( T ) );
 			var valueName = new Dictionary<T, string>( );
