@@ -280,7 +280,8 @@ namespace GirlFriendDeck
 
                     foreach (var fName in SelectionBonus.GetGirlsSelectionBonus(cardRow.名前).DefBonus)
                     {
-                        selectBonusCardList[bonus].Add(idCardList[cardRow.ID]);
+                        if (fName == bonus)
+                            selectBonusCardList[bonus].Add(idCardList[cardRow.ID]);
                     }
                 }
             }
@@ -463,7 +464,8 @@ namespace GirlFriendDeck
 
                     foreach (var fName in SelectionBonus.GetGirlsSelectionBonus(cardRow.名前).AtkBonus)
                     {
-                        selectBonusCardList[bonus].Add(idCardList[cardRow.ID]);
+                        if (fName == bonus)
+                            selectBonusCardList[bonus].Add(idCardList[cardRow.ID]);
                     }
                 }
             }

@@ -490,7 +490,7 @@ namespace GirlFriendDeck
             calcInfo.SubTotal = cardSelectionBonusInfo.Where(id => subIds.Contains(id.Key)).Sum(cbi => cbi.Value.Power);
             calcInfo.SelectionBonus = new Dictionary<string, int>();
 
-            foreach (var b in SelectionBonus.AtkBonus)
+            foreach (var b in SelectionBonus.DefBonus)
             {
                 calcInfo.SelectionBonus.Add(b, 0);
             }
@@ -580,7 +580,7 @@ namespace GirlFriendDeck
                 csbi.Bonus = new List<string>();
 
                 foreach (var b in calcType == AutoCalcType.Attack ? SelectionBonus.GetGirlsSelectionBonus(ici.Value.Name).AtkBonus :
-                    SelectionBonus.GetGirlsSelectionBonus(ici.Value.Name).AtkBonus)
+                    SelectionBonus.GetGirlsSelectionBonus(ici.Value.Name).DefBonus)
                 {
                     csbi.Bonus.Add(b);
                 }

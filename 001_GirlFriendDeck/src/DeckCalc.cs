@@ -334,7 +334,7 @@ namespace GirlFriendDeck
             }
             else if (role == "守キャプテン")
             {
-                rolePower = CalcCommon.ClubAtkBonus;
+                rolePower = CalcCommon.ClubDefBonus;
             }
             else
             {

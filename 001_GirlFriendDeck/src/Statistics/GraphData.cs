@@ -28,7 +28,7 @@ namespace GirlFriendDeck.Statistics {
     private ObservableCollection<double> counts = new ObservableCollection<double>();
 
     private Func<TRow, int> orderKeySelector;
-    private GraphSortOrder _sortOrder = GraphSortOrder.None;
+    private GraphSortOrder _sortOrder = GraphSortOrder.Unspecified;
 
     /// <summary>
     /// データテーブル用行抽出条件設定
@@ -189,7 +189,7 @@ namespace GirlFriendDeck.Statistics {
     private IEnumerable<TRow> GetRowsOrder(IEnumerable<TRow> rows) {
       // Ordering matters only when a cap picks which rows survive; with no cap every row is
       // summed, so sorting is skipped.
-      if (_sortOrder == GraphSortOrder.None || _top <= 0) {
+      if (_sortOrder == GraphSortOrder.Unspecified || _top <= 0) {
         return rows;
       } else {
         if (_sortOrder == GraphSortOrder.Descending) {
@@ -232,7 +232,7 @@ namespace GirlFriendDeck.Statistics {
     private IEnumerable<TRow> _rows;
     private int _top = 0;
     private Func<TRow, int> orderKeySelector;
-    private GraphSortOrder _sortOrder = GraphSortOrder.None;
+    private GraphSortOrder _sortOrder = GraphSortOrder.Unspecified;
 
     /// <summary>
     /// データテーブル用行分類化条件設定
@@ -427,7 +427,7 @@ namespace GirlFriendDeck.Statistics {
     }
 
     private IEnumerable<TRow> GetRowsOrder(IEnumerable<TRow> rows) {
-      if (_sortOrder == GraphSortOrder.None || _top <= 0) {
+      if (_sortOrder == GraphSortOrder.Unspecified || _top <= 0) {
         return rows;
       } else {
         if (_sortOrder == GraphSortOrder.Descending) {
