@@ -99,7 +99,7 @@ namespace GirlFriendDeck.Panels
 			{
 				// Only these four modes fill powerList. Every later powerList[id] lookup needs
 				// each shown card's ID as a key, otherwise the indexer throws.
-				if (this.CalcType == GirlFriendDeck.CalcType.協力)
+				if (this.CalcType == GirlFriendDeck.CalcType.攻援)
 				{
 					deckCalc.CalcTotalAtk(mainCardIDList, subCardIDList, leaderCardIDList, pc, out powerList, out bonusInfoTotal, out effectivePetitBonusInfo);
 					// イベントボーナスの列は隠す

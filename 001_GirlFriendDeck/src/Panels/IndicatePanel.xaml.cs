@@ -1,6 +1,6 @@
 namespace GirlFriendDeck.Panels
 {
-    using GirlFriendDeck.DataSets.DsCards;
+    using static GirlFriendDeck.DataSets.DsCards;
     using GirlFriendDeck.Utilities;
     using Microsoft.Win32;
     using System;

@@ -18,7 +18,6 @@ using WfDialogResult = System.Windows.Forms.DialogResult;
 using GirlFriendDeck;
 using GirlFriendDeck.Controls;
 using GirlFriendDeck.DataSets;
-using GirlFriendDeck.Dialog;
 using GirlFriendDeck.Calc;
 using GirlFriendDeck.Utilities;
 
