@@ -347,10 +347,10 @@ namespace GirlFriendDeck
                         }
                         else if (removeItem == TabMain.Items[(int)MainWindowTab.MyPetit])
                         {
-                            Utilities.TabHelper.RemoveOrDeactive<Panels.GirlsPanel>(GrdGirls, (p, b) => 
+                            Utilities.TabHelper.RemoveOrDeactive<Panels.MyPetitGirlsPanel>(GrdMyPetit, (p, b) => 
                             {
                                 if (GirlFriendDeckCommon.CommonData.NeedReCalc)
-                                { // 一度でもガール情報のタブに移動したら
+                                { // 再計算が必要ならぷちセットを読み直す
                                     // This cast throws if CmbDeckPetitSet has nothing selected.
                                     int deckPetitSetValue = (int)CmbDeckPetitSet.SelectedValue;
                                     SetDeckPetitSet(deckPetitSetValue);

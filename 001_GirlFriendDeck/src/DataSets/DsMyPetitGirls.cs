@@ -54,6 +54,21 @@ namespace GirlFriendDeck.DataSets
 				InitClass();
 			}
 
+			public void AddPetitGirlsRow(PetitGirlsRow row)
+			{
+				Rows.Add(row);
+			}
+
+			public PetitGirlsRow NewPetitGirlsRow()
+			{
+				return (PetitGirlsRow)NewRow();
+			}
+
+			public void RemovePetitGirlsRow(PetitGirlsRow row)
+			{
+				Rows.Remove(row);
+			}
+
 			public override DataTable Clone()
 			{
 				var cln = (PetitGirlsDataTable)base.Clone();
