@@ -196,7 +196,7 @@ namespace GirlFriendDeck
         /// <param name="index">対象index</param>
         /// <param name="source">対象画像</param>
         /// <param name="stretch">縦:[VTop,VCenter,VBottom] 横[HLeft,HCenter,HRight]</param>
-        private void SetBackgroundImage(int index, BitmapImage source, string stretch)
+        internal void SetBackgroundImage(int index, BitmapImage source, string stretch)
         {
             // If the image's height-to-width ratio is below the window's, a vertical anchor
             // becomes the matching horizontal one. Example: an 800x400 image in an 800x600 window

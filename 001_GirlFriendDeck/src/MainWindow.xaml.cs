@@ -62,6 +62,8 @@ namespace GirlFriendDeck
 
 			CalcCommon.IsRaidSubAll = ds.Bonus[ 0 ].RaidSubAll;
 			CalcCommon.IsHuntersSubAll = ds.Bonus[ 0 ].HuntersSubAll;
+			// CSV出力形式
+			CsvUtility.CsvOutput = (CsvUtility.CSVOutput)Enum.Parse( typeof( CsvUtility.CSVOutput ), ds.Etc[ 0 ].CSVOutput );
 			isEvent = true;
 			PetitBonusCalc.InitPetitBonusList();
 

@@ -135,6 +135,22 @@ namespace GirlFriendDeck.Tests
         }
 
         [Fact]
+        public void CSV出力形式がSJISならShiftJISで書き出す()
+        {
+            CsvUtility.CsvOutput = CsvUtility.CSVOutput.SJIS;
+            try
+            {
+                CsvMyPetitGirls.Save(CsvPath("sjis.csv"), MyPetitGirls());
+            }
+            finally
+            {
+                CsvUtility.CsvOutput = CsvUtility.CSVOutput.UTF8;
+            }
+
+            Assert.Contains("ミニ天使", File.ReadAllText(CsvPath("sjis.csv"), Encoding.GetEncoding("Shift_JIS")));
+        }
+
+        [Fact]
         public void ShiftJISのCSVも読み込める()
         {
             var sjis = Encoding.GetEncoding("Shift_JIS");

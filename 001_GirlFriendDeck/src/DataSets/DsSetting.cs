@@ -686,6 +686,16 @@ namespace GirlFriendDeck.DataSets
 				InitClass();
 			}
 
+			public void AddBackgroundImageRow(BackgroundImageRow row)
+			{
+				Rows.Add(row);
+			}
+
+			public BackgroundImageRow NewBackgroundImageRow()
+			{
+				return (BackgroundImageRow)NewRow();
+			}
+
 			public override DataTable Clone()
 			{
 				var cln = (BackgroundImageDataTable)base.Clone();
