@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Serialization;
-using GirlFriendDeck.Common;
 using GirlFriendDeck.Controls;
 using GirlFriendDeck.DataSets;
 using GirlFriendDeck.Properties;
@@ -244,11 +243,11 @@ namespace GirlFriendDeck
             // House bosses use their own event total; only its adjusted value is displayed.
             if (this.currentDeckCalc.RaidBossType == DeckCalc.RaidBoss.House)
             {
-                basePower = DeckCalc.GetEventTotalHouse(atkList, out adjustPower);
+                DeckCalc.GetEventTotalHouse(atkList, out adjustPower);
             }
             else
             {
-                basePower = DeckCalc.GetEventTotal(atkList, out adjustPower);
+                DeckCalc.GetEventTotal(atkList, out adjustPower);
             }
             // The label shows the adjusted value for the current boss type, not basePower.
             this.LblTotalDisp.Content = adjustPower.ToString();
@@ -275,7 +274,7 @@ namespace GirlFriendDeck
             raidPower = raidPowerNormal = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
 
             // いべぽ効果適応前の値(家以外)に丸める
-            basePowerNormal = DeckCalc.GetEventTotal(atkListWk, out normalAdjustPower);
+            DeckCalc.GetEventTotal(atkListWk, out normalAdjustPower);
             // From here on adjustPower holds the Normal baseline; the current boss's value was
             // already shown above.
             adjustPower = normalAdjustPower;
@@ -285,7 +284,7 @@ namespace GirlFriendDeck
 
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Sweet;
             raidPower = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
-            basePower = DeckCalc.GetEventTotal(atkListWk, out sweetAdjustPower);
+            DeckCalc.GetEventTotal(atkListWk, out sweetAdjustPower);
             raidPowerSweet = raidPower;
 
             // The format "+0;-0" puts a sign on both directions and shows zero as "+0". For
@@ -297,7 +296,7 @@ namespace GirlFriendDeck
 
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Cool;
             raidPower = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
-            basePower = DeckCalc.GetEventTotal(atkListWk, out coolAdjustPower);
+            DeckCalc.GetEventTotal(atkListWk, out coolAdjustPower);
             raidPowerCool = raidPower;
 
             this.LblRaidBossPowerCool.Content = raidPowerCool + "(" + (raidPowerCool - raidPowerNormal).ToString("+0;-0") + ")";
@@ -307,7 +306,7 @@ namespace GirlFriendDeck
 
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Pop;
             raidPower = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
-            basePower = DeckCalc.GetEventTotal(atkListWk, out popAdjustPower);
+            DeckCalc.GetEventTotal(atkListWk, out popAdjustPower);
             raidPowerPop = raidPower;
 
             this.LblRaidBossPowerPop.Content = raidPowerPop + "(" + (raidPowerPop - raidPowerNormal).ToString("+0;-0") + ")";
@@ -380,11 +379,11 @@ namespace GirlFriendDeck
             this.LblRemainCost.Content = remainCost.ToString();
 
             // コストバー表示設定
-            int barWidth = this.currentCost * this.CostBarWidth / this.costMax;
+            int barWidth = this.currentCost * CostBarWidth / this.costMax;
             // Over the limit the bar is clamped to full width.
-            if (barWidth >= this.CostBarWidth)
+            if (barWidth >= CostBarWidth)
             {
-                barWidth = this.CostBarWidth;
+                barWidth = CostBarWidth;
                 // 最大の場合バーの枠線を調整。（途中でとまる用）
                 this.BdrCostBar.BorderThickness = new Thickness(1);
             }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using GirlFriendCommon;
-using GirlFriendDeck.Common;
 using GirlFriendDeck.Controls;
 using GirlFriendDeck.DataSets;
 using GirlFriendDeck.Utilities;
@@ -132,7 +131,7 @@ namespace GirlFriendDeck
                 this.ReCalcAll();
 
                 // プチコン再計算
-                this.ReCalcPetit();
+                ReCalcPetit();
 
                 // 入力欄クリア
                 this.DgCards.SelectedItem = null;
@@ -267,7 +266,7 @@ namespace GirlFriendDeck
                     this.ReCalcAll();
 
                     // プチコン再計算
-                    this.ReCalcPetit();
+                    ReCalcPetit();
 
                     // 入力欄クリア
                     this.DgCards.SelectedItem = null;

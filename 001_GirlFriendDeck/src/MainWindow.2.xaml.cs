@@ -1,4 +1,3 @@
-using Common;
 using GirlFriendCommon;
 using GirlFriendDeck.Controls;
 using System;

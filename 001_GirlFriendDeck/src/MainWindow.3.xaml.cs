@@ -1,10 +1,7 @@
 using GirlFriendCommon;
-using GirlFriendDeck.Base;
 using GirlFriendDeck.Controls;
 using GirlFriendDeck.DataSets;
-using GirlFriendDeck.Settings;
 using GirlFriendDeck.Utilities;
-using GirlFriendDeckCommon;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -23,10 +20,6 @@ namespace GirlFriendDeck
   /// </summary>
   public partial class MainWindow : GFMainWindow
   {
-    private Boolean isEvent;
-    private DsCards dsCards;
-    private int cardMax;
-
     /// <summary>
     /// デートガールの選択エリア
     /// </summary>
@@ -442,7 +435,7 @@ namespace GirlFriendDeck
         catch (Exception)
         {
           errList.Add(string.Concat("【データ不正エラー】："
-            , r.GetDispName(), ",レア:", r.レア, ",コスト:", r.コスト.ToString(), "\r\n"));
+            , GirlFriendDeckCommon.Card.GetDispName(r), ",レア:", r.レア, ",コスト:", r.コスト.ToString(), "\r\n"));
         }
       }
 
@@ -467,7 +460,7 @@ namespace GirlFriendDeck
         catch (Exception)
         {
           errList.Add(string.Concat("【データ不正エラー】："
-            , r.GetDispName(), ",レア:", r.レア, ",コスト:", r.コスト.ToString(), "\r\n"));
+            , GirlFriendDeckCommon.Card.GetDispName(r), ",レア:", r.レア, ",コスト:", r.コスト.ToString(), "\r\n"));
         }
       }
       return true;
@@ -532,7 +525,7 @@ namespace GirlFriendDeck
         catch (Exception)
         {
           // A failing card is reported and skipped; the other cards keep loading.
-          errorList.Add(loadCardRow.GetDispName() + ",レア:" + loadCardRow.レア + ",コスト:" + loadCardRow.コスト.ToString() + "\r\n");
+          errorList.Add(GirlFriendDeckCommon.Card.GetDispName(loadCardRow) + ",レア:" + loadCardRow.レア + ",コスト:" + loadCardRow.コスト.ToString() + "\r\n");
         }
       }
       // A CSV with no cards returns false, so nothing is saved or shown as loaded, although cards
@@ -717,5 +710,21 @@ namespace GirlFriendDeck
         DialogWindow.Show(this, "未入力か、不正な値が入力されています", "入力エラー", DialogWindow.MessageType.Error);
       }
     }
+  }
+
+  /// <summary>
+  /// 2つの値の組 (検索欄とその対象列名など)
+  /// </summary>
+  internal sealed class m<T1, T2>
+  {
+    public m(T1 text, T2 second)
+    {
+      Text = text;
+      Second = second;
+    }
+
+    public T1 Text { get; private set; }
+
+    public T2 Second { get; private set; }
   }
 }

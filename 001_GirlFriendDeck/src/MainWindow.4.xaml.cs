@@ -19,22 +19,6 @@ namespace GirlFriendDeck
 	[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502")]
 	public partial class MainWindow : GFMainWindow
 	{
-		private bool isEvent = false;
-
-		private DsCards dsCards;
-		private DsDispCard dsDispCard;
-		private DsSelectCard dsMainSelect = new DsSelectCard();
-		private DsSelectCard dsSubSelect = new DsSelectCard();
-
-		private DeckManager deckManager = new DeckManager();
-
-		private string currentEditID = string.Empty;
-		private int cardMax = 0;
-		private int costMax = 0;
-
-		private PetitCalc currentPetitCalc = null;
-		private DeckCalc currentDeckCalc = null;
-
 		/// <summary>
 		/// カード編集欄をクリアします
 		/// </summary>
@@ -127,7 +111,7 @@ namespace GirlFriendDeck
 			this.cardMax = 0;
 
 			this.ReCalcAll();
-			this.ReCalcPetit();
+			ReCalcPetit();
 			this.ClearCardInput();
 
 			DataSetManager.SaveData<DsCards>(dsCards);
@@ -329,7 +313,7 @@ namespace GirlFriendDeck
 			LblMainInfo.Content = this.dsMainSelect.Card.Count.ToString();
 
 			this.ReCalcAll();
-			this.ReCalcPetit();
+			ReCalcPetit();
 		}
 
 		private void BtnClearSub_Click(object sender, RoutedEventArgs e)
@@ -358,7 +342,7 @@ namespace GirlFriendDeck
 			this.SetSubInfo(this.dsSubSelect.Card.Count);
 
 			this.ReCalcAll();
-			this.ReCalcPetit();
+			ReCalcPetit();
 		}
 
 		private void BtnMainUp_Click(object sender, RoutedEventArgs e)
@@ -402,7 +386,7 @@ namespace GirlFriendDeck
 				DgDeckMain.ItemsSource = sel.Card.DefaultView;
 
 				this.ReCalcAll();
-				this.ReCalcPetit();
+				ReCalcPetit();
 
 				// Selection is set after recalculating so that it follows the card that moved.
 				DgDeckMain.SelectedIndex = index - 1;
@@ -449,7 +433,7 @@ namespace GirlFriendDeck
 				DgDeckMain.ItemsSource = sel.Card.DefaultView;
 
 				this.ReCalcAll();
-				this.ReCalcPetit();
+				ReCalcPetit();
 
 				DgDeckMain.SelectedIndex = index + 1;
 			}
@@ -504,7 +488,7 @@ namespace GirlFriendDeck
 				LblMainInfo.Content = this.dsMainSelect.Card.Count.ToString();
 
 				this.ReCalcAll();
-				this.ReCalcPetit();
+				ReCalcPetit();
 
 				// Restores the bonus selection with isEvent off so that this does not start
 				// another recalculation.
@@ -556,7 +540,7 @@ namespace GirlFriendDeck
 				this.SetSubInfo(this.dsSubSelect.Card.Count);
 
 				this.ReCalcAll();
-				this.ReCalcPetit();
+				ReCalcPetit();
 
 				this.isEvent = false;
 				LstBonus.SelectedValue = currentBonus;
@@ -593,7 +577,7 @@ namespace GirlFriendDeck
 				// same table.
 				var newRow = dsSubSelect.Card.NewCardRow();
 
-				foreach (var column in dsSubSelect.Card.Columns.AsParallel())
+				foreach (DataColumn column in dsSubSelect.Card.Columns)
 				{
 					newRow[column] = upRow[column];
 				}
@@ -646,7 +630,7 @@ namespace GirlFriendDeck
 				downRow.No = no + 1;
 				var newRow = dsSubSelect.Card.NewCardRow();
 
-				foreach (var column in dsSubSelect.Card.Columns.AsParallel())
+				foreach (DataColumn column in dsSubSelect.Card.Columns)
 				{
 					newRow[column] = downRow[column];
 				}
@@ -714,7 +698,7 @@ namespace GirlFriendDeck
 				LblMainInfo.Content = this.dsMainSelect.Card.Count.ToString();
 
 				this.ReCalcAll();
-				this.ReCalcPetit();
+				ReCalcPetit();
 
 				this.isEvent = false;
 				LstBonus.SelectedValue = currentBonus;

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Data;
 using System.Threading.Tasks;
 using GirlFriendDeck.Controls;
-using GirlFriendDeck.Wpf.Common;
 using GirlFriendDeck.Utilities;
 
 namespace GirlFriendDeck
@@ -394,7 +393,7 @@ namespace GirlFriendDeck
             {
                 petitBonus.Add(new PetitCalc.EffectivePetitBonusInfo() { BonusName = costBonusName, Power = costDownBonus, BonusPower = costDownBonus, PetitGirlName = "Deck" });
             }
-            var showPetit = this.GetPetitBonusInfo(petitBonus);
+            var showPetit = GetPetitBonusInfo(petitBonus);
             this.SetPopPetitBonusList(showPetit);
             this.SetPetitBonusLabel(showPetit);
 

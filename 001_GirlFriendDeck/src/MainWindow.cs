@@ -1,13 +1,10 @@
 using GirlFriendDeck.Controls;
-using GirlFriendDeck.BindData;
 using GirlFriendDeck.DataSets;
 using System.Windows;
 using System.Windows.Controls;
-using GirlFriendDeckCommon;
 using System;
 using System.Linq.Expressions;
 using System.Collections.Generic;
-using GirlFriendDeck.Utility;
 using System.Windows.Interop;
 using System.Media;
 using System.Media;
@@ -44,6 +41,8 @@ namespace GirlFriendDeck
 		private DsSelectCard dsMainSelect = new DsSelectCard();
 		// サブデッキ用データセット
 		private DsSelectCard dsSubSelect = new DsSelectCard();
+		// マイぷちガールズのデータセット
+		private DsMyPetitGirls dsMyPetitGirls;
 
 		// 現在のコスト
 		private int currentCost;

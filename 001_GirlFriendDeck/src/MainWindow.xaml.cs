@@ -9,8 +9,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using GirlFriendCommon;
-using GirlFriendDeckCommon;
-using DeckCalc;
+using static GirlFriendDeck.GirlFriendDeckCommon;
+using static GirlFriendDeck.DeckCalc;
 
 using GirlFriendDeck.DataSets;
 using GirlFriendDeck.Controls;
@@ -57,7 +57,7 @@ namespace GirlFriendDeck
 			}
 			costMax = setting.AtkCost;
 			CalcCommon.AppendSub = setting.Sub;
-			CalcCommon.SubMax = Utility.GetSubMax( setting.Lv.ToString(), setting.Sub );
+			CalcCommon.SubMax = GirlFriendDeckCommon.Utility.GetSubMax( setting.Lv.ToString(), setting.Sub );
 			LblSubMax.Content = "/" + CalcCommon.SubMax;
 
 			CalcCommon.IsRaidSubAll = ds.Bonus[ 0 ].RaidSubAll;
@@ -359,10 +359,10 @@ namespace GirlFriendDeck
 			GrphAttrTotal.SetData( dispRowData );
 
 			dispRowData = new GraphRowData<DsDispCard.DispCardRow>();
-			dispRowData.AddCondition( "3年", r => r.学年 == 3, r => 1.0 );
-			dispRowData.AddCondition( "2年", r => r.学年 == 2, r => 1.0 );
-			dispRowData.AddCondition( "1年", r => r.学年 == 1, r => 1.0 );
-			dispRowData.AddCondition( "その他", r => r.学年 != 1 && r.学年 != 2 && r.学年 != 3, r => 1.0 );
+			dispRowData.AddCondition( "3年", r => r.学年 == Status.GRADE_3, r => 1.0 );
+			dispRowData.AddCondition( "2年", r => r.学年 == Status.GRADE_2, r => 1.0 );
+			dispRowData.AddCondition( "1年", r => r.学年 == Status.GRADE_1, r => 1.0 );
+			dispRowData.AddCondition( "その他", r => r.学年 != Status.GRADE_1 && r.学年 != Status.GRADE_2 && r.学年 != Status.GRADE_3, r => 1.0 );
 			dispRowData.SetOrder( r => r.表示順, GraphSortOrder.Descending );
 			dispRowData.SetDataView( dsDispCard.DispCard.AsDataView() );
 			GrphGrade.ShowXaxis = true;

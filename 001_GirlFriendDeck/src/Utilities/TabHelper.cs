@@ -15,7 +15,7 @@ namespace GirlFriendDeck.Utilities
 
 		// Public Methods (2) 
 
-		public static void CreateOrActive<T>( Panel parent, Action<T, Boolean> action )
+		public static void CreateOrActive<T>( Panel parent, Action<T, Boolean> action = null )
 			where T : UIElement, ITabPanel, new( ) {
 			var child = ControlUtility.GetChild<T>( parent );
 			if( child != null ) {
@@ -25,7 +25,7 @@ namespace GirlFriendDeck.Utilities
 			Create<T>( parent, action );
 		}
 
-		public static void RemoveOrDeactive<T>( Panel parent, Action<T, Boolean> action )
+		public static void RemoveOrDeactive<T>( Panel parent, Action<T, Boolean> action = null )
 			where T : UIElement, ITabPanel, new( ) {
 			var child = ControlUtility.GetChild<T>( parent );
 			if( child != null ) {
