@@ -261,6 +261,7 @@ namespace GirlFriendDeck
 			SelectionBonusManager.InitializeAtkSelectionBonusInfo( dsCards );
 			SelectionBonusManager.InitializeAtkSelectionBonusInfo( dsMyPetitGirls );
 			SelectionBonusManager.InitializeDefSelectionBonusInfo();
+			SelectionBonusManager.InitializeDefSelectionBonusInfo( dsMyPetitGirls );
 
 			isReCalc = true;
 
