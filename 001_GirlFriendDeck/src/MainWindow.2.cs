@@ -418,6 +418,10 @@ namespace GirlFriendDeck
         /// <param name="e">イベント引数</param>
         private void LstGirlsFriendName_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (LstGirlsFriendName.SelectedValue == null)
+            {
+                return;
+            }
             this.CmbCardGirlFriendName.SelectedValue = LstGirlsFriendName.SelectedValue;
             this.PopSearchGirlFriendName.IsOpen = false;
             // Clearing the list selection lets the same friend name be picked again the next time
@@ -463,6 +467,10 @@ namespace GirlFriendDeck
         /// <param name="e">イベント引数</param>
         private void LstGirlsName_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (LstGirlsName.SelectedValue == null)
+            {
+                return;
+            }
             this.CmbCardGirlName.SelectedValue = LstGirlsName.SelectedValue;
             this.PopSearchGirlName.IsOpen = false;
             // Clearing the list selection lets the same name be picked again the next time the

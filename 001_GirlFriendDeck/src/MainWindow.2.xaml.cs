@@ -350,9 +350,15 @@ namespace GirlFriendDeck
                             {
                                 if (GirlFriendDeckCommon.CommonData.NeedReCalc)
                                 { // 再計算が必要ならぷちセットを読み直す
-                                    // This cast throws if CmbDeckPetitSet has nothing selected.
-                                    int deckPetitSetValue = (int)CmbDeckPetitSet.SelectedValue;
-                                    SetDeckPetitSet(deckPetitSetValue);
+                                    if (CmbDeckPetitSet.SelectedValue == null)
+                                    { // 選択中のぷちセットが削除されたので先頭を選ぶ
+                                        CmbDeckPetitSet.SelectedIndex = 0;
+                                    }
+                                    else
+                                    {
+                                        int deckPetitSetValue = (int)CmbDeckPetitSet.SelectedValue;
+                                        SetDeckPetitSet(deckPetitSetValue);
+                                    }
                                 }
                             });
                         }
@@ -509,6 +515,13 @@ namespace GirlFriendDeck
             try
             {
                 LoadGirls(dsGirls);
+
+                // 選抜ボーナス情報の初期化 (新しいボーナス名を含めて作り直す)
+                SelectionBonusManager.InitializeAtkSelectionBonusInfo();
+                SelectionBonusManager.InitializeAtkSelectionBonusInfo(dsCards);
+                SelectionBonusManager.InitializeAtkSelectionBonusInfo(dsMyPetitGirls);
+                SelectionBonusManager.InitializeDefSelectionBonusInfo();
+                SelectionBonusManager.InitializeDefSelectionBonusInfo(dsMyPetitGirls);
 
                 foreach (DataSets.DsGirls.GirlsRow row in dsGirls.Girls)
                 {

@@ -25,6 +25,9 @@ namespace GirlFriendDeck.Tests
             Assert.Equal(6, GirlFriendDeckCommon.PetitGirlsList.Count);
             Assert.Equal("[Pop]ミニ天使(N)", GirlFriendDeckCommon.PetitNameList.Single(n => n.Name == "ミニ天使").Display);
             Assert.Equal("Pop", GirlFriendDeckCommon.PetitGirlsList[4].属性);
+            // 呼魔娘タブは全ての行のボーナス1～6を型付きで読む
+            Assert.All(GirlFriendDeckCommon.PetitGirlsList.Values, p => string.Concat(p.ボーナス1, p.ボーナス2, p.ボーナス3, p.ボーナス4, p.ボーナス5, p.ボーナス6));
+            Assert.Equal(string.Empty, GirlFriendDeckCommon.PetitGirlsList[1].ボーナス4);
         }
 
         [Fact]

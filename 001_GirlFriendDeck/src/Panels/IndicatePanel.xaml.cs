@@ -64,6 +64,10 @@ namespace GirlFriendDeck.Panels
         {
             // Copies the chosen name from the search list into the name combo and closes the
             // popup. The list selection is cleared so the same name can be picked again.
+            if (LstIndicationGirlsName.SelectedValue == null)
+            {
+                return;
+            }
             CmbIndicationCardGirlName.SelectedValue = LstIndicationGirlsName.SelectedValue;
             PopSearchIndicationGirlName.IsOpen = false;
             LstIndicationGirlsName.SelectedValue = null;
