@@ -139,6 +139,7 @@ namespace GirlFriendDeck
 				if( girls.Girls.Count == 0 ) {
 					DialogWindow.Show( this, "Girls.xml読み込みエラー\n最新版のGirls.xmlに更新してください。", DialogWindow.MessageType.Error );
 					Close();
+					return;
 				}
 				// デッキ構築用にデータベースタブを改造する
 				LoadGirls( girls );
@@ -147,6 +148,7 @@ namespace GirlFriendDeck
 			else {
 				DialogWindow.Show( this, "Girls.xml読み込みエラー\n最新版のGirls.xmlに更新してください。", DialogWindow.MessageType.Error );
 				Close();
+				return;
 			}
 
 
@@ -155,12 +157,14 @@ namespace GirlFriendDeck
 				if( petitGirls.PetitGirls.Count == 0 ) {
 					DialogWindow.Show( this, "petitgirls.xml読み込みエラー\n最新版のpetitgirls.xmlに更新してください。", DialogWindow.MessageType.Error );
 					Close();
+					return;
 				}
 				LoadPetitGirls( petitGirls );
 			}
 			else {
 				DialogWindow.Show( this, "petitgirls.xml読み込みエラー\n最新版のpetitgirls.xmlに更新してください。", DialogWindow.MessageType.Error );
 				Close();
+				return;
 			}
 
 
@@ -373,7 +377,7 @@ namespace GirlFriendDeck
 			GrphGradeTotal.SetData( dispRowData );
 
 			var dispGroupData = new GraphGroupData<DsDispCard.DispCardRow>();
-			dispGroupData.SetCondition( r => r.名前, r => 1.0 );
+			dispGroupData.SetCondition( r => r.部活, r => 1.0 );
 			dispGroupData.SetOrder( r => r.表示順, GraphSortOrder.Descending );
 			dispGroupData.SetDataView( dsDispCard.DispCard.AsDataView() );
 			GrphClub.ShowXaxis = true;

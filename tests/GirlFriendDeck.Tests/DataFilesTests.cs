@@ -90,12 +90,19 @@ namespace GirlFriendDeck.Tests
                     ds.Bonus[0].守援隊長 = 7;
                     ds.センバツ[0]["Lv1"] = 4;
                     ds.声援.First(r => r.名前 == "攻援大").Power = 99;
+                    // 手で足した声援は読み込み時に追加される
+                    var added = ds.声援.New声援Row();
+                    added.ItemArray = ds.声援.First().ItemArray;
+                    added.名前 = "新しい声援";
+                    added.Power = 33;
+                    ds.声援.Add声援Row(added);
                 });
                 SystemSettings.Load();
 
                 Assert.Equal(7, CalcCommon.ClubDefBonus);
                 Assert.Equal(new[] { 4, 8, 13, 18, 23, 28, 33, 38, 43, 48 }, CalcCommon.SelectBonus);
                 Assert.Equal(99, GirlFriendDeckCommon.Skills["攻援大"].Power);
+                Assert.Equal(33, GirlFriendDeckCommon.Skills["新しい声援"].Power);
 
                 // 古い版のファイルは今の値で作り直す
                 SettingsManager.SaveSettings<DsSystemSetting>(ds => ds.System[0].Version = "old");

@@ -32,6 +32,9 @@ namespace GirlFriendDeck.Tests
             Assert.Equal(new[] { "suC" }, Search("桜木　ことり"));
             Assert.Equal(new[] { "suA" }, Search("朝倉 あさくら"));
             Assert.Empty(Search("朝倉 ことり"));
+
+            // ガール名称検索: ローマ字は小文字で打っても見つかる
+            Assert.Equal(new[] { "朝倉 ひなた" }, SearchUtility.SearchName("hinata", GirlFriendDeckCommon.GirlsNameInfoList));
         }
     }
 }

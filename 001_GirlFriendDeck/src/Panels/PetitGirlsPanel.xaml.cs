@@ -62,11 +62,12 @@ namespace GirlFriendDeck.Panels
             if (dialog.ShowDialog() == WfDialogResult.OK)
             {
                 //CSVファイル読み込み
-                this.dsPetitGirls = CsvPetitGirls.Load(dialog.FileName);
-                // Data is saved and success reported only when both the CSV parse and
+                DsPetitGirls dsPetitGirls = CsvPetitGirls.Load(dialog.FileName);
+                // Data is kept, saved and success reported only when both the CSV parse and
                 // LoadPetitGirls succeed. A null from Load goes straight to the error message.
-                if (this.dsPetitGirls != null && this.LoadPetitGirls(this.dsPetitGirls))
+                if (dsPetitGirls != null && this.LoadPetitGirls(dsPetitGirls))
                 {
+                    this.dsPetitGirls = dsPetitGirls;
                     //データ保存
                     DataSetManager.SaveData(this.dsPetitGirls);
                     DialogWindow.Show(StApplication.Current.MainWindow, "CSV読み込み完了", DialogWindow.MessageType.Infomation);

@@ -48,7 +48,7 @@ namespace GirlFriendDeck.Systems
 
 			foreach( var reShousinRow in dsSystemSetting.声援 ) {
 				// 設定値を読み込んで存在チェック
-				var skillInfo = GirlFriendDeckCommon.Skills[reShousinRow.名前];
+				GirlFriendDeckCommon.Skills.TryGetValue( reShousinRow.名前, out var skillInfo );
 				// ある
 				if( skillInfo != null ) {
 					skillInfo.Power = reShousinRow.Power;
