@@ -521,6 +521,7 @@ namespace GirlFriendDeck
                 SelectionBonusManager.InitializeAtkSelectionBonusInfo(dsCards);
                 SelectionBonusManager.InitializeAtkSelectionBonusInfo(dsMyPetitGirls);
                 SelectionBonusManager.InitializeDefSelectionBonusInfo();
+                SelectionBonusManager.InitializeDefSelectionBonusInfo(dsCards);
                 SelectionBonusManager.InitializeDefSelectionBonusInfo(dsMyPetitGirls);
 
                 foreach (DataSets.DsGirls.GirlsRow row in dsGirls.Girls)

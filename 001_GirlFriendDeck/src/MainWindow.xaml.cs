@@ -265,6 +265,7 @@ namespace GirlFriendDeck
 			SelectionBonusManager.InitializeAtkSelectionBonusInfo( dsCards );
 			SelectionBonusManager.InitializeAtkSelectionBonusInfo( dsMyPetitGirls );
 			SelectionBonusManager.InitializeDefSelectionBonusInfo();
+			SelectionBonusManager.InitializeDefSelectionBonusInfo( dsCards );
 			SelectionBonusManager.InitializeDefSelectionBonusInfo( dsMyPetitGirls );
 
 			isReCalc = true;
