@@ -330,7 +330,7 @@ namespace GirlFriendDeck
                 this.subResult = -1;
                 // The cached maximum flag is kept only if the removed card carried no bonus, since
                 // removing one may drop a count below five.
-                this.isCalcMaxSelectionBonus = this.isMaxSelectionBonus && (cardSelectionBonusInfo[id].Bonus.Count == 0);
+                this.isCalcMaxSelectionBonus = this.isCalcMaxSelectionBonus && (cardSelectionBonusInfo[id].Bonus.Count == 0);
             }
         }
         #endregion
@@ -735,9 +735,8 @@ namespace GirlFriendDeck
                     }
                     if (ctr.CommonParam.IsCancel)
                     {
-                        System.Threading.Interlocked.Decrement(ref ctr.CommonParam.RemainThread);
                         // Only the thread that brings the count to zero raises the final event.
-                        if (ctr.CommonParam.RemainThread == 0)
+                        if (System.Threading.Interlocked.Decrement(ref ctr.CommonParam.RemainThread) == 0)
                         {
                             // Events are raised through the dispatcher so handlers run on the UI
                             // thread.
@@ -752,9 +751,8 @@ namespace GirlFriendDeck
                         // Every finished thread records its best result. The best of all threads
                         // is chosen on the UI thread once the last one finishes.
                         ctr.CommonParam.AddResult(result);
-                        System.Threading.Interlocked.Decrement(ref ctr.CommonParam.RemainThread);
 
-                        if (ctr.CommonParam.RemainThread == 0)
+                        if (System.Threading.Interlocked.Decrement(ref ctr.CommonParam.RemainThread) == 0)
                         {
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {

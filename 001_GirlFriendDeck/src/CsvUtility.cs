@@ -40,7 +40,7 @@ namespace GirlFriendDeck
                         girl = (from r in GirlFriendDeckCommon.GirlsList.Values
                                 where r.名 == name
                                 select r).FirstOrDefault();
-                        // With only one non-empty part, [1] throws and the row is skipped by Load.
+                        // With only one non-empty part, [1] throws and Load lists the row as an error.
                         var friendsName = row.名前.Split(new[] { "&", "＆" }, StringSplitOptions.RemoveEmptyEntries)[1];
                         girlFriends = (from r in GirlFriendDeckCommon.GirlsList.Values
                                        where r.名 == friendsName
@@ -191,7 +191,7 @@ namespace GirlFriendDeck
                     tmpErrorList.Add("【名前不正エラー】：" + values.Line + "\r\n");
                     return false;
                 }
-            });
+            }, tmpErrorList);
 
             errList = tmpErrorList;
             return ds;
@@ -450,10 +450,55 @@ namespace GirlFriendDeck
             public Values(Dictionary<string, int> csvColumn, string line)
             {
                 this.lowLine = line;
-                // Cells are split on every comma, and only the surrounding quotes are trimmed. A
-                // value that itself contains a comma shifts every later column.
-                this.cells = line.Split(',');
+                this.cells = SplitCells(line);
                 this.csvColumn = csvColumn;
+            }
+
+            /// <summary>
+            /// Splits the line on the commas outside quotes. A quoted cell loses its quotes and ""
+            /// inside it is one quote, as Save writes it; a quote not followed by a comma or the
+            /// line's end stays in the value.
+            /// </summary>
+            static string[] SplitCells(string line)
+            {
+                var cells = new List<string>();
+                var cell = new StringBuilder();
+                bool quoted = false;
+                for (int i = 0; i < line.Length; i++)
+                {
+                    char c = line[i];
+                    if (quoted && c == '"')
+                    {
+                        if (i + 1 < line.Length && line[i + 1] == '"')
+                        {
+                            cell.Append(c);
+                            i++;
+                        }
+                        else if (i + 1 == line.Length || line[i + 1] == ',')
+                        {
+                            quoted = false;
+                        }
+                        else
+                        {
+                            cell.Append(c);
+                        }
+                    }
+                    else if (!quoted && c == '"' && cell.Length == 0)
+                    {
+                        quoted = true;
+                    }
+                    else if (!quoted && c == ',')
+                    {
+                        cells.Add(cell.ToString());
+                        cell.Clear();
+                    }
+                    else
+                    {
+                        cell.Append(c);
+                    }
+                }
+                cells.Add(cell.ToString());
+                return cells.ToArray();
             }
 
             /// <summary>
@@ -465,7 +510,7 @@ namespace GirlFriendDeck
                 try
                 {
                     if (!this.csvColumn.ContainsKey(key)) return default(T);
-                    return (T)Convert.ChangeType(cells[csvColumn[key]].Trim('"'), typeof(T));
+                    return (T)Convert.ChangeType(cells[csvColumn[key]], typeof(T));
                 }
                 catch (Exception)
                 {
@@ -480,7 +525,7 @@ namespace GirlFriendDeck
                     // Unlike Value<T>, this indexer throws on a column absent from the header. It
                     // also throws on a line with fewer cells than the header. Optional columns are
                     // guarded with ContainsKey for this reason.
-                    return cells[csvColumn[key]].Trim('"');
+                    return cells[csvColumn[key]];
                 }
             }
 
@@ -495,7 +540,10 @@ namespace GirlFriendDeck
             }
         }
 
-        public static T Load<T, S>(string fileName, Func<S, Values, bool> action)
+        /// <summary>
+        /// A row whose callback throws is not loaded; it is listed in errorList when one is given.
+        /// </summary>
+        public static T Load<T, S>(string fileName, Func<S, Values, bool> action, List<string> errorList = null)
             where T : DataSet, new()
             where S : DataRow
         {
@@ -542,10 +590,13 @@ namespace GirlFriendDeck
                         }
                         catch
                         {
-                            // Any exception from the row callback drops that row silently. It goes
-                            // into no error list. This covers a missing column read through the
-                            // indexer, a bad bool in a skill flag, and a two-girl name with only
-                            // one part.
+                            // Any exception from the row callback drops that row: a missing column
+                            // read through the indexer, a bad bool in a skill flag, an unknown
+                            // skill, or a two-girl name with only one part.
+                            if (errorList != null)
+                            {
+                                errorList.Add("【データ不正エラー】：" + line + "\r\n");
+                            }
                             continue;
                         }
                     }
@@ -562,8 +613,9 @@ namespace GirlFriendDeck
 
                 return ds;
             }
-            catch
+            catch (Exception ex)
             {
+                GFLogger.WriteErrorLog(ex);
                 return null;
             }
         }
@@ -577,8 +629,8 @@ namespace GirlFriendDeck
                 using (StreamWriter sw = new StreamWriter(fs, GetOutputEncoding()))
                 {
                     var sbc = new StringBuilder();
-                    // Header and values are all wrapped in quotes without escaping. A value
-                    // containing a quote or comma will not read back as one cell.
+                    // Header and values are all wrapped in quotes, and a quote in a value is
+                    // doubled, so a value with a quote or comma reads back as one cell.
                     columns.ForEach(c =>
                     {
                         sbc.Append('"');
@@ -599,7 +651,7 @@ namespace GirlFriendDeck
                             sb.Append('"');
                             // row[c] throws if a listed column is not in the table, so each list
                             // must match the data set's columns.
-                            sb.Append(row[c]);
+                            sb.Append(row[c].ToString().Replace("\"", "\"\""));
                             sb.Append('"');
                             sb.Append(',');
                         });

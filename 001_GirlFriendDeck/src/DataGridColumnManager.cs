@@ -477,6 +477,8 @@ namespace GirlFriendDeck
                                 if (type == CalcType.攻援.ToString() || type == CalcType.レイド.ToString() || type == CalcType.ハンターズ.ToString()) columnRow.Visibility = false;
                             }
                             settings.Column.AddColumnRow(columnRow);
+                            // A later new column in this grid and type shifts this one too.
+                            exsitRows.Add(columnRow);
                             isChanged = true;
                         }
                     }

@@ -76,9 +76,12 @@ namespace GirlFriendDeck
             }
 
             // 所持しているかどうかチェック
-            if (smallImageList.ContainsKey(fileName))
+            lock (lockObj)
             {
-                return smallImageList[fileName];
+                if (smallImageList.ContainsKey(fileName))
+                {
+                    return smallImageList[fileName];
+                }
             }
 
             return null;

@@ -71,11 +71,11 @@ namespace GirlFriendDeck
                     "守選抜ボーナス5",
                     "守選抜ボーナス6"
                 };
-                foreach (var item in bonusItems)
+                foreach (var item in bonusItems.Where(i => i.StartsWith(IsAttack() ? "攻" : "守")))
                 {
-                    // A row matches when any one of its twelve attack or defence bonus columns
-                    // holds the name of a selected bonus. A null column value does not match,
-                    // because names come from the selection list.
+                    // A row matches when any one of its six bonus columns for the current mode,
+                    // attack or defence, holds the name of a selected bonus. A null column value
+                    // does not match, because names come from the selection list.
                     if (bonusList.Contains(row[item] as string))
                     {
                         return true;
@@ -109,8 +109,8 @@ namespace GirlFriendDeck
                     //アクティブ表示を有効化
                     if (IsAttack())
                     {
-                        // Both branches mark the same rows, since IsSelectionBonusSelection checks
-                        // attack and defence columns alike.
+                        // Both branches mark the same rows, since IsSelectionBonusSelection reads
+                        // the columns of the current mode itself.
                         foreach (var row in dsMainSelect.Card.Where(r =>
                         {
                             return IsSelectionBonusSelection(r);

@@ -483,6 +483,12 @@ namespace GirlFriendDeck
     private bool OwnCadCsvLoadNormal(CardCsvLoadWindow window, List<string> errorList)
     {
       var loadDs = window.CsvCard;
+      // A CSV with no cards loads nothing: no owned card is deleted, nothing is saved and the
+      // caller shows no message.
+      if (loadDs.Cards.Count == 0)
+      {
+        return false;
+      }
 
       //現在データが読込みデータに存在しないものは削除
       dsCards.Cards.Where(r => loadDs.Cards.Count(x => x.ID == r.ID) == 0)
@@ -528,8 +534,6 @@ namespace GirlFriendDeck
           errorList.Add(GirlFriendDeckCommon.Card.GetDispName(loadCardRow) + ",レア:" + loadCardRow.レア + ",コスト:" + loadCardRow.コスト.ToString() + "\r\n");
         }
       }
-      // A CSV with no cards returns false, so nothing is saved or shown as loaded, although cards
-      // missing from it have already been deleted above.
       return loadDs.Cards.Count > 0;
     }
 

@@ -505,20 +505,19 @@ namespace GirlFriendDeck
             }
 
             // The overflow group shows only when more than five active, non-additional bonuses
-            // share the lowest count; minCount stays 0 when nothing is active, which hides the
-            // group. The lowest value comes from EffectionCount but is compared against Count
-            // here.
-            if (minCount > 0 && selectionBonusInfo.Count(r => r.IsActive == true && r.Count == minCount && !r.IsAdditional) > 5)
+            // share the lowest EffectionCount; minCount stays 0 when nothing is active, which
+            // hides the group.
+            if (minCount > 0 && selectionBonusInfo.Count(r => r.IsActive == true && r.EffectionCount == minCount && !r.IsAdditional) > 5)
             {
                 this.LblClosedSelectionBonusEtc.Visibility = Visibility.Visible;
                 this.BarClosedSelectionBonusPetitEtc.Visibility = Visibility.Visible;
 
-                if (selectionBonusInfo.Count(r => r.IsActive == true && r.Count > minCount && !r.IsAdditional) > 0)
+                if (selectionBonusInfo.Count(r => r.IsActive == true && r.EffectionCount > minCount && !r.IsAdditional) > 0)
                 {
                     // Max runs only after the Count check above confirms a match, since Max throws
                     // on an empty sequence.
                     this.BarClosedSelectionBonusPetitEtc.PetitBonus = selectionBonusInfo
-                                                                            .Where(r => r.IsActive == true && r.Count > minCount && !r.IsAdditional)
+                                                                            .Where(r => r.IsActive == true && r.EffectionCount > minCount && !r.IsAdditional)
                                                                             .Max(r => r.UsePetitCount);
                 }
                 else
@@ -530,7 +529,7 @@ namespace GirlFriendDeck
                 StringBuilder tag = new StringBuilder();
                 // Tag holds names separated by semicolons, with a trailing semicolon, for example
                 // "A;B;"; the tooltip puts one Display line per bonus.
-                foreach (var b in selectionBonusInfo.Where(r => r.IsActive == true && r.Count == minCount && !r.IsAdditional))
+                foreach (var b in selectionBonusInfo.Where(r => r.IsActive == true && r.EffectionCount == minCount && !r.IsAdditional))
                 {
                     tag.Append(b.Name);
                     tag.Append(";");

@@ -391,8 +391,8 @@ namespace GirlFriendDeck
 			var slider = sender as Slider;
 			if( slider != null ) {
 				double value = Math.Round( (slider.Value - slider.Minimum) / slider.SmallChange ) * slider.SmallChange;
-				if( (slider.Value - slider.Minimum) * slider.SmallChange != value ) {
-					slider.Value = value;
+				if( slider.Value - slider.Minimum != value ) {
+					slider.Value = slider.Minimum + value;
 				}
 			}
 		}

@@ -139,10 +139,16 @@ namespace GirlFriendDeck
                 setting.PetitSet.RemovePetitSetRow(delRow);
                 SettingsManager.SaveSettings(setting);
 
+                // A deleted current set is replaced by the set with the lowest Index, as at start.
+                if (delRow == _currentSet)
+                {
+                    _currentSet = setting.PetitSet.OrderBy(r => r.Index).First();
+                }
+
                 return true;
             }
 
-            return true;
+            return false;
         }
 
         public void EditPetitSetInfo(Action<DataSets.DsPetitSetting.PetitSetRow> edit)

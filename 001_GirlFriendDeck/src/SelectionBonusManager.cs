@@ -262,11 +262,10 @@ namespace GirlFriendDeck
             {
                 if (!bonus.IsAdditional)
                 {
-                    // The raw UseCount, uncapped and without petits, is compared with a threshold
-                    // built from EffectionCount. Ties with fifth place also pass, so more than
-                    // five bonuses can be in range. UseCount > 0 keeps unused bonuses out when the
-                    // threshold is 0.
-                    bonus.IsEffection = bonus.UseCount >= minEffectionCount && bonus.UseCount > 0;
+                    // EffectionCount is compared with the threshold built from it. Ties with fifth
+                    // place also pass, so more than five bonuses can be in range. EffectionCount > 0
+                    // keeps unused bonuses out when the threshold is 0.
+                    bonus.IsEffection = bonus.EffectionCount >= minEffectionCount && bonus.EffectionCount > 0;
                 }
             }
 

@@ -32,7 +32,7 @@ namespace GirlFriendDeck.Tests
             row.スキル = "攻援大"; row.全属性スキル = true; row.自身スキル = true; row.同ガールスキル = true; row.スキルLv = 8;
             row.スキル属性 = "Pop;"; row.プラス副選抜 = true; row.仲良し = "白石 つばさ"; row.ボーナス有無 = true; row.ボーナス = 30;
             row.スイッチ = false; row.スイッチモード = true; row.特殊センバツ = "JUMP↑JUMP↑JUMP"; row.ダミー = true; row.表示順 = 5;
-            row.フリー1 = "a"; row.フリー2 = "b"; row.フリー3 = "c"; row.画像 = "img.png";
+            row.フリー1 = "a, \"b\""; row.フリー2 = "b"; row.フリー3 = "c"; row.画像 = "img.png";
             cards.Cards.AddCardsRow(row);
 
             CsvCards.Save(CsvPath("cards.csv"), cards);
@@ -72,19 +72,23 @@ namespace GirlFriendDeck.Tests
         }
 
         [Fact]
-        public void 知らないガールの所持カードはエラーに挙げて残りを読み込む()
+        public void 知らないガールや読めない所持カードはエラーに挙げて残りを読み込む()
         {
+            var unknownSkill = OldCardsLine("3", "日向 みずき").Replace("攻援大", "謎のスキル");
             File.WriteAllLines(CsvPath("unknown.csv"), new[] {
                 OldCardsHeader,
                 OldCardsLine("1", "名無し 花子"),
                 OldCardsLine("2", "星野 あかり"),
+                unknownSkill,
             });
 
             List<string> errList;
             var cards = CsvCards.Load(CsvPath("unknown.csv"), out errList).Cards;
 
             Assert.Equal("星野 あかり", cards.Single().名前);
-            Assert.Contains(OldCardsLine("1", "名無し 花子"), errList.Single());
+            Assert.Equal(2, errList.Count);
+            Assert.Contains(OldCardsLine("1", "名無し 花子"), errList[0]);
+            Assert.Contains(unknownSkill, errList[1]);
         }
 
         [Fact]

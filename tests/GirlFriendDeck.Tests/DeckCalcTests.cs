@@ -171,6 +171,15 @@ namespace GirlFriendDeck.Tests
             Assert.Equal(SelectionBonusManager.SelectionBonusStatus.適用範囲内, atk["スイーツ部"].Status);
             Assert.Equal(SelectionBonusManager.SelectionBonusStatus.なし, atk["夜空の約束"].Status);
 
+            // 夜空の約束 2 cards, スイーツ部 1 card + 1 ぷち: both Lv.2, so both are in range.
+            OwnedCards.Add(cards, "dcE", "早乙女 りん", 700, 700);
+            OwnedCards.Add(cards, "dcF", "星野 あかり", 700, 700);
+            petit.SetPetitGirls(new List<string> { "p3" });
+            Total(new DeckCalc(), CalcType.攻援, main, new List<string> { "dcE", "dcF" }, petit, out _, out bonusInfo);
+            SelectionBonusManager.SetAtkCurrentUseInfo(bonusInfo.SelectionBonusList);
+            Assert.Equal("Lv.2 (1/1):スイーツ部 (2girls/1petit)", atk["スイーツ部"].Display);
+            Assert.Equal(SelectionBonusManager.SelectionBonusStatus.適用範囲内, atk["スイーツ部"].Status);
+
             var def = SelectionBonusManager.GetDefSelectionBonusInfo().ToDictionary(b => b.Name, b => b.Count);
             Assert.Equal(2, def["図書委員会"]);
             Assert.Equal(2, def["月見の会"]);

@@ -25,7 +25,7 @@ namespace GirlFriendDeck.Tests
         {
             Add("朝倉 ひなた", "Sweet");
             var kaede = Add("水瀬 かえで", "Cool");
-            Add("桜木 ことり", "Pop");
+            var kotori = Add("桜木 ことり", "Pop");
             Add("白石 つばさ", "Sweet");
             Add("日向 みずき", "Cool");
 
@@ -47,13 +47,20 @@ namespace GirlFriendDeck.Tests
             graph.SetTop(2);
             Assert.Equal(new[] { 1.0, 1.0, 0.0 }, graph.GetCounts());
             Assert.Equal(new[] { 1.0, 1.0, 0.0 }, graph.GetValues());
+
+            // 行の書き換えも数え直す (an edit of several cells names no column): ことり goes last.
+            kotori.BeginEdit();
+            kotori.表示順 = 10;
+            kotori.Name = "KOTORI";
+            kotori.EndEdit();
+            Assert.Equal(new[] { 0.0, 1.0, 1.0 }, graph.GetCounts());
         }
 
         [Fact]
         public void 分類グラフは多い順に5つまで数え直す()
         {
             var hinata = new[] { Add("朝倉 ひなた", "Sweet"), Add("朝倉 ひなた", "Sweet"), Add("朝倉 ひなた", "Sweet") };
-            Add("水瀬 かえで", "Cool");
+            var kaede = Add("水瀬 かえで", "Cool");
             Add("水瀬 かえで", "Cool");
             foreach (var name in new[] { "桜木 ことり", "白石 つばさ", "日向 みずき", "真白 のぞみ" })
             {
@@ -73,6 +80,13 @@ namespace GirlFriendDeck.Tests
                 dsDispCard.DispCard.RemoveDispCardRow(row);
             }
             Assert.Equal(new[] { "水瀬 かえで", "桜木 ことり", "白石 つばさ", "日向 みずき", "真白 のぞみ" }, graph.GetValueLabel());
+            Assert.Equal(new[] { 2.0, 1.0, 1.0, 1.0, 1.0 }, graph.GetCounts());
+
+            kaede.BeginEdit();
+            kaede.名前 = "真白 のぞみ";
+            kaede.属性 = "Pop";
+            kaede.EndEdit();
+            Assert.Equal(new[] { "真白 のぞみ", "水瀬 かえで", "桜木 ことり", "白石 つばさ", "日向 みずき" }, graph.GetValueLabel());
             Assert.Equal(new[] { 2.0, 1.0, 1.0, 1.0, 1.0 }, graph.GetCounts());
         }
     }

@@ -59,6 +59,12 @@ namespace GirlFriendDeck.Tests
             Assert.True(manager.DeletePetitSetInfo(1));
             Assert.False(manager.DeletePetitSetInfo(2));
             Assert.Equal(new[] { 2 }, PetitSetManager.GetPetitSetList().Select(r => r.Index));
+
+            // 今のセットを削除すると残ったセットが今のセットになる
+            var third = manager.AddPetitSetInfo();
+            Assert.True(manager.DeletePetitSetInfo(third.Index));
+            Assert.True(manager.AddPetitGirl("a", "A"));
+            Assert.Equal(new[] { "a" }, PetitSetManager.GetPetitSetId(2));
         }
     }
 }

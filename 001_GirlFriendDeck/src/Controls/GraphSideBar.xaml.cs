@@ -62,7 +62,8 @@ namespace GirlFriendDeck.Controls
         {
             get
             {
-                return GrdGraph.ColumnDefinitions[0].Width.Value;
+                // Auto, set by a width of 0, reads back as 0.
+                return GrdGraph.ColumnDefinitions[0].Width.IsAuto ? 0 : GrdGraph.ColumnDefinitions[0].Width.Value;
             }
             set
             {
@@ -240,8 +241,8 @@ namespace GirlFriendDeck.Controls
         }
 
         /// <summary>
-        /// A Remove hides its row and returns without rescaling. Any other change shows the row and
-        /// then redraws either every bar or only the changed one.
+        /// A Remove hides the row past the new last item and returns without rescaling. Any other
+        /// change shows the row and then redraws either every bar or only the changed one.
         /// </summary>
         void _values_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -260,7 +261,8 @@ namespace GirlFriendDeck.Controls
                 {
                     if (e.Action == NotifyCollectionChangedAction.Remove)
                     {
-                        GrdGraph.RowDefinitions[index].Height = new GridLength(0);
+                        // Later items move up a row, so the row that falls empty is the last one.
+                        GrdGraph.RowDefinitions[_values.Count].Height = new GridLength(0);
                         return;
                     }
                     else

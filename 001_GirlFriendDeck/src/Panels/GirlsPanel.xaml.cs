@@ -77,6 +77,12 @@ namespace GirlFriendDeck.Panels
 		/// </summary>
 		private void TxtSearchGirls_TextChanged(object sender, TextChangedEventArgs e)
 		{
+			// Emptied by a bonus selection: that bonus search is kept.
+			if (TxtSearchGirls.Text.Length == 0 && (LstAtkBonus.SelectedItems.Count > 0 || LstDefBonus.SelectedItems.Count > 0))
+			{
+				return;
+			}
+
 			//ボーナス選択をクリア
 			LstAtkBonus.SelectedItem = null;
 			// In Extended selection mode, setting SelectedItem to null clears the whole
@@ -166,12 +172,12 @@ namespace GirlFriendDeck.Panels
 		/// </summary>
 		private void LstAtkBonus_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			//文字列の検索はリセット
-			TxtSearchGirls.Text = string.Empty;
-
 			//補正の検索
 			if (e.AddedItems != null && e.AddedItems.Count > 0)
 			{
+				//文字列の検索はリセット
+				TxtSearchGirls.Text = string.Empty;
+
 				// Reads every selected bonus, not only the one just added, so several bonuses
 				// combine with OR. The empty defence list matches nothing.
 				var atkSearchList = LstAtkBonus.SelectedItems.OfType<SelectionBonusListInfo>().Select(b => b.Name).ToList();
@@ -187,7 +193,7 @@ namespace GirlFriendDeck.Panels
 			else
 			{
 				// Any change that adds nothing, including deselecting one of several bonuses,
-				// shows every girl.
+				// shows every girl. The search text stays, so a name being typed is kept.
 				DgGirls.ItemsSource = dsGirls.Girls;
 			}
 		}
@@ -197,12 +203,12 @@ namespace GirlFriendDeck.Panels
 		/// </summary>
 		private void LstDefBonus_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			//文字列の検索はリセット
-			TxtSearchGirls.Text = string.Empty;
-
 			//補正の検索
 			if (e.AddedItems != null && e.AddedItems.Count > 0)
 			{
+				//文字列の検索はリセット
+				TxtSearchGirls.Text = string.Empty;
+
 				var atkSearchList = new List<string>();
 				var defSearchList = LstDefBonus.SelectedItems.OfType<SelectionBonusListInfo>().Select(b => b.Name).ToList();
 

@@ -96,8 +96,9 @@ namespace GirlFriendDeck.Panels
             //ファイル選択・保存
             if (dialog.ShowDialog() == WfDialogResult.OK)
             {
-                // Writes the dataset currently held by the panel.
-                CsvPetitGirls.Save(dialog.FileName, this.dsPetitGirls);
+                // Writes the saved petit girls: the panel's rows carry the "(n%)" that Initialize
+                // appends for display, which a later CSV load would keep in the bonus names.
+                CsvPetitGirls.Save(dialog.FileName, DataSetManager.LoadData<DsPetitGirls>());
                 DialogWindow.Show(StApplication.Current.MainWindow, "CSV書き込み完了", DialogWindow.MessageType.Infomation);
             }
         }
@@ -248,12 +249,14 @@ namespace GirlFriendDeck.Panels
                 {
                     bonusList.Add(l.Name);
                 });
-                // A row matches when any of ボーナス1 to ボーナス4 names any selected bonus (OR). The
+                // A row matches when any of ボーナス1 to ボーナス6 names any selected bonus (OR). The
                 // text, selection bonus and bonus filters combine with AND.
                 query = query.Where(r => IsBonusMatch(bonusList, r["ボーナス1"] as string) ||
                                          IsBonusMatch(bonusList, r["ボーナス2"] as string) ||
                                          IsBonusMatch(bonusList, r["ボーナス3"] as string) ||
-                                         IsBonusMatch(bonusList, r["ボーナス4"] as string));
+                                         IsBonusMatch(bonusList, r["ボーナス4"] as string) ||
+                                         IsBonusMatch(bonusList, r["ボーナス5"] as string) ||
+                                         IsBonusMatch(bonusList, r["ボーナス6"] as string));
             }
             #endregion
 
@@ -275,7 +278,7 @@ namespace GirlFriendDeck.Panels
         {
             // Initialize appends a "(n%)" value to each bonus column, so the part before the first
             // "(" is the bare name used in the lists. For example, "Name(5%)" compares as "Name".
-            // A value with no "(" always returns false.
+            // A value with no "(" (N rarity gets no suffix) compares whole.
             if (!string.IsNullOrEmpty(bonus) && bonus.Contains("("))
             {
                 string pureBonusName = bonus.Substring(0, bonus.IndexOf("("));
@@ -283,7 +286,7 @@ namespace GirlFriendDeck.Panels
             }
             else
             {
-                return false;
+                return bonusSelectedItemList.Contains(bonus);
             }
         }
 

@@ -78,8 +78,8 @@ namespace GirlFriendDeck.Statistics {
     private void _dataView_ListChanged(object sender, ListChangedEventArgs e) {
       // Every change except ItemChanged triggers a recalculation; an edited cell triggers one only
       // when its column is 攻援 or 守援, because edits to other fields leave the sums and counts
-      // unchanged.
-      if ((e.ListChangedType != ListChangedType.ItemChanged) || (e.ListChangedType == ListChangedType.ItemChanged && (e.PropertyDescriptor.Name == "攻援" || e.PropertyDescriptor.Name == "守援"))) {
+      // unchanged. An edited row that names no column (several cells in one edit) triggers one too.
+      if ((e.ListChangedType != ListChangedType.ItemChanged) || (e.ListChangedType == ListChangedType.ItemChanged && (e.PropertyDescriptor == null || e.PropertyDescriptor.Name == "攻援" || e.PropertyDescriptor.Name == "守援"))) {
         Recalc();
       }
     }
@@ -279,10 +279,11 @@ namespace GirlFriendDeck.Statistics {
     }
 
     /// <summary>
-    /// Same rule as in GraphRowData: any structural change, or an edit to 攻援 or 守援.
+    /// Same rule as in GraphRowData: any structural change, an edit to 攻援 or 守援, or a row edit
+    /// that names no column.
     /// </summary>
     private void _dataView_ListChanged(object sender, ListChangedEventArgs e) {
-      if ((e.ListChangedType != ListChangedType.ItemChanged) || (e.ListChangedType == ListChangedType.ItemChanged && (e.PropertyDescriptor.Name == "攻援" || e.PropertyDescriptor.Name == "守援"))) {
+      if ((e.ListChangedType != ListChangedType.ItemChanged) || (e.ListChangedType == ListChangedType.ItemChanged && (e.PropertyDescriptor == null || e.PropertyDescriptor.Name == "攻援" || e.PropertyDescriptor.Name == "守援"))) {
         Recalc();
       }
     }
