@@ -161,10 +161,10 @@ namespace GirlFriendDeck
       }
 
       //上限
-      m<TextBox, string>[] upList = new m<TextBox, string>[]{
-        new m<TextBox,string>(TxtPopSearchOwnCardCostUp,"コスト"),
-        new m<TextBox,string>(TxtPopSearchOwnCardAtkUp,"攻援"),
-        new m<TextBox,string>(TxtPopSearchOwnCardDefUp,"守援"),
+      var upList = new[]{
+        new { Text = TxtPopSearchOwnCardCostUp, Second = "コスト" },
+        new { Text = TxtPopSearchOwnCardAtkUp, Second = "攻援" },
+        new { Text = TxtPopSearchOwnCardDefUp, Second = "守援" },
       };
       for (int i = 0; i < upList.Length; i++)
       {
@@ -183,10 +183,10 @@ namespace GirlFriendDeck
         }
       }
       //下限
-      var ddList = new m<TextBox, string>[]{
-        new m<TextBox,string>(TxtPopSearchOwnCardCostDown,"コスト"),
-        new m<TextBox,string>(TxtPopSearchOwnCardAtkDown,"攻援"),
-        new m<TextBox,string>(TxtPopSearchOwnCardDefDown,"守援"),
+      var ddList = new[]{
+        new { Text = TxtPopSearchOwnCardCostDown, Second = "コスト" },
+        new { Text = TxtPopSearchOwnCardAtkDown, Second = "攻援" },
+        new { Text = TxtPopSearchOwnCardDefDown, Second = "守援" },
       };
       for (int i = 0; i < ddList.Length; i++)
       {
@@ -714,21 +714,5 @@ namespace GirlFriendDeck
         DialogWindow.Show(this, "未入力か、不正な値が入力されています", "入力エラー", DialogWindow.MessageType.Error);
       }
     }
-  }
-
-  /// <summary>
-  /// 2つの値の組 (検索欄とその対象列名など)
-  /// </summary>
-  internal sealed class m<T1, T2>
-  {
-    public m(T1 text, T2 second)
-    {
-      Text = text;
-      Second = second;
-    }
-
-    public T1 Text { get; private set; }
-
-    public T2 Second { get; private set; }
   }
 }

@@ -7,7 +7,6 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.Windows.Interop;
 using System.Media;
-using System.Media;
 
 namespace GirlFriendDeck
 {
