@@ -201,7 +201,7 @@ namespace GirlFriendDeck
 
                 List<string> addSubIds = new List<string>();
 
-                Dictionary<string, PowerInfo> powerList = new Dictionary<string, PowerInfo>();
+                Dictionary<string, PowerInfo> powerList;
 
                 addSubIds.AddRange(subIDs);
 

@@ -292,7 +292,7 @@ namespace GirlFriendDeck
 
                 // Sub-card power counts at 80% plus the summed selection-bonus percent. For
                 // example, SubTotal 10000 with percent 30 gives 8000 + 3000 = 11000.
-                return (int)((double)this.SubTotal * 0.8 + (double)this.SubTotal * (double)percent / 100.0);
+                return (int)(this.SubTotal * 0.8 + (double)this.SubTotal * percent / 100.0);
             }
 
             /// <summary>
@@ -670,15 +670,15 @@ namespace GirlFriendDeck
 
             if (count > numberProgress && remainCardList.Count > numberProgress)
             {
-                d = (decimal)calcRemainCards.Count;
+                d = calcRemainCards.Count;
                 for (int i = 0; i < (count - numberProgress); i++)
                 {
                     // d is built up as a running binomial-style product that estimates how many
                     // units of work the progress counter will step through. It is kept in decimal
                     // so the product can pass int.MaxValue before the check. Once it would
                     // overflow, progress is counted at a deeper level instead.
-                    decimal cd = d * (decimal)(remainCardList.Count - 1 - i) / (i + 2);
-                    if (cd > (decimal)int.MaxValue)
+                    decimal cd = d * (remainCardList.Count - 1 - i) / (i + 2);
+                    if (cd > int.MaxValue)
                     {
                         numberProgress = count - i;
                         break;

@@ -269,8 +269,7 @@ namespace GirlFriendDeck
                     oneActive = false;
                 }
 
-                var def = CreateActiveSkill(power, subPower, oneActive, skillCardRow, skill);
-                retSkills.Add(def);
+                retSkills.Add(CreateActiveSkill(power, subPower, oneActive, skillCardRow, skill));
             }
             // A sub card adds a skill only when it is listed as active and is a switch card with
             // switch mode off. All other sub cards contribute no skill.
@@ -288,8 +287,7 @@ namespace GirlFriendDeck
                         {
                             GetCalcSkillPower(skillCardRow, skill, out power, out subPower);
                         }
-                        var def = CreateActiveSkill(power, subPower, true, skillCardRow, skill);
-                        retSkills.Add(def);
+                        retSkills.Add(CreateActiveSkill(power, subPower, true, skillCardRow, skill));
                     }
                 }
             }
@@ -366,8 +364,7 @@ namespace GirlFriendDeck
                     oneActive = false;
                 }
 
-                var def = CreateActiveSkill(power, subPower, oneActive, skillCardRow, skill);
-                retSkills.Add(def);
+                retSkills.Add(CreateActiveSkill(power, subPower, oneActive, skillCardRow, skill));
             }
             foreach (var item in subIDs)
             {
@@ -383,8 +380,7 @@ namespace GirlFriendDeck
                         {
                             GetCalcSkillPower(skillCardRow, skill, out power, out subPower);
                         }
-                        var def = CreateActiveSkill(power, subPower, true, skillCardRow, skill);
-                        retSkills.Add(def);
+                        retSkills.Add(CreateActiveSkill(power, subPower, true, skillCardRow, skill));
                     }
                 }
             }
@@ -549,7 +545,7 @@ namespace GirlFriendDeck
         /// </summary>
         private static void GetSubSkillInfo(List<string> subIDs, List<ActiveSkill> skills, bool isSubAll, out Dictionary<string, double> subAddSkillPower, out Dictionary<string, int> subSkillTarget, out Dictionary<string, string> subAddSkillTarget)
         {
-            Dictionary<string, double> tmpSubAddSkillPower = new Dictionary<string, double>();
+            Dictionary<string, double> tmpSubAddSkillPower;
             // Every known attribute and "All" start at 0.0, so the indexer at the attribute lookup
             // below finds an entry for any attribute in AttrList.
             tmpSubAddSkillPower = GirlFriendCommon.Status.AttrList.ToDictionary(a => a.Key, a => 0.0);
@@ -782,7 +778,7 @@ namespace GirlFriendDeck
                 // With 1000 attack and a 10 % card bonus this is ceil(100) = 100, so iBasePower
                 // becomes 1100.
                 double basePower = Math.Ceiling(cardRow.攻援 * bonus / 100);
-                double iBasePower = Convert.ToDouble(Convert.ToDouble(cardRow.攻援) + basePower);
+                double iBasePower = Convert.ToDouble(cardRow.攻援) + basePower;
                 double oneAtkValue = originalPower;
                 double selectionPower = 0;
                 double selectionBonusPower = 0;
@@ -923,7 +919,7 @@ namespace GirlFriendDeck
             CalcTotalSelectionBonus(CalcType.守援, mainIDs, subIDs, petitCalc, out int selectionBonus, out Dictionary<string, int> totalSelectionBonus, out SelectionBonusList selectionBonusList);
 
             GetCommonBonusValue(out string club, out HashSet<string> items, out string ownKind);
-            GetCalcDefBonusValue(out int calcAtkBonus);
+            GetCalcDefBonusValue(out int calcDefBonus);
 
             List<ActiveSkill> skills = GetCalcDefSkill(mainIDs, subIDs, activeSkillIDs);
             bonusInfo = new BonusInfo();
@@ -936,7 +932,7 @@ namespace GirlFriendDeck
                 {
                     bonusInfo.Items.Add(item, items.Contains(item) ? CalcCommon.ClubItemBonus : 0.0);
                 }
-                bonusInfo.Role = calcAtkBonus;
+                bonusInfo.Role = calcDefBonus;
                 bonusInfo.Selection = selectionBonus;
                 bonusInfo.SelectionList = totalSelectionBonus;
                 bonusInfo.Skills = skills;
@@ -980,13 +976,13 @@ namespace GirlFriendDeck
                 {
                     selectionBonusPower += Math.Ceiling(oneDefValue * bonusRow / 100);
                 }
-                selectionRolePower = Math.Ceiling(oneDefValue * (calcAtkBonus + itemBonus) / 100) + Math.Ceiling(oneDefValue * sameAttrBonus / 100) + Math.Ceiling(oneDefValue * selectionLoveBonus / 100) + Math.Ceiling(petitDefAppendBonus);
+                selectionRolePower = Math.Ceiling(oneDefValue * (calcDefBonus + itemBonus) / 100) + Math.Ceiling(oneDefValue * sameAttrBonus / 100) + Math.Ceiling(oneDefValue * selectionLoveBonus / 100) + Math.Ceiling(petitDefAppendBonus);
                 itemPower = Math.Ceiling(oneDefValue * skillPower / 100);
 
                 selectionPower = oneDefValue + selectionRolePower + Math.Ceiling(oneDefValue * bonus / 100);
                 oneDefValue = oneDefValue + selectionRolePower + selectionBonusPower + itemPower + Math.Ceiling(oneDefValue * bonus / 100);
 
-                defList.Add(item, new PowerInfo() { ID = item, Power = Convert.ToInt32(oneDefValue), BasePower = Convert.ToInt32(originalPower), SelectionPower = Convert.ToInt32(selectionPower), PetitPower = Convert.ToInt32(petitDefAppendBonus), SkillPower = Convert.ToInt32(itemPower), BonusEtc = Convert.ToInt32(bonus), BonusSkill = Convert.ToInt32(skillPower), BonusRole = Convert.ToInt32(calcAtkBonus), BonusClub = Convert.ToInt32(selectionLoveBonus), BonusAttr = Convert.ToInt32(sameAttrBonus), BonusItem = Convert.ToInt32(itemBonus) });
+                defList.Add(item, new PowerInfo() { ID = item, Power = Convert.ToInt32(oneDefValue), BasePower = Convert.ToInt32(originalPower), SelectionPower = Convert.ToInt32(selectionPower), PetitPower = Convert.ToInt32(petitDefAppendBonus), SkillPower = Convert.ToInt32(itemPower), BonusEtc = Convert.ToInt32(bonus), BonusSkill = Convert.ToInt32(skillPower), BonusRole = Convert.ToInt32(calcDefBonus), BonusClub = Convert.ToInt32(selectionLoveBonus), BonusAttr = Convert.ToInt32(sameAttrBonus), BonusItem = Convert.ToInt32(itemBonus) });
                 total = total + Convert.ToInt32(oneDefValue);
             }
 
@@ -1034,7 +1030,7 @@ namespace GirlFriendDeck
                 }
 
 
-                List<PetitCalc.EffectivePetitBonusInfo> effectivePetitBonusInfoList = new List<PetitCalc.EffectivePetitBonusInfo>();
+                List<PetitCalc.EffectivePetitBonusInfo> effectivePetitBonusInfoList;
                 var petitDefAppendBonus = petitCalc.CalcPetitDefBonus(cardRow, girlsRow, out effectivePetitBonusInfoList);
                 if (isCalcBonus)
                 {
@@ -1123,12 +1119,12 @@ namespace GirlFriendDeck
                 bonus += GetDateBonus(cardRow);
 
                 double originalPower = Convert.ToDouble(cardRow.攻援);
-                double basePower = Convert.ToDouble(Convert.ToDouble(cardRow.攻援) + Math.Ceiling(cardRow.攻援 * bonus / 100));
+                double basePower = Convert.ToDouble(cardRow.攻援) + Math.Ceiling(cardRow.攻援 * bonus / 100);
                 double oneAtkValue = basePower;
                 double totalPower = 0;
                 double itemPower = 0;
-                double skillPower = 0;
                 double selectionPower = 0;
+                double selectionRolePower = 0;
                 double petitPower = 0;
 
                 string cardAttr = cardRow.属性;
@@ -1136,7 +1132,7 @@ namespace GirlFriendDeck
                 // other term. Every ratio below therefore uses the adjusted values.
                 GetRaidBossAtk(ref originalPower, ref oneAtkValue, cardAttr);
 
-                double selectionRolePower = CalcMainSkillPower(skills, cardRow);
+                double skillPower = CalcMainSkillPower(skills, cardRow);
 
                 var itemBonus = items.Contains(cardAttr) ? CalcCommon.ClubItemBonus : 0.0;
                 var sameAttrBonus = cardAttr == ownKind ? CalcCommon.SameAttributeBonus : 0.0;
@@ -1149,16 +1145,16 @@ namespace GirlFriendDeck
                 }
                 // Role/item, attribute and club parts are each rounded up, summed, then multiplied
                 // by cost and rounded up again.
-                selectionPower = Math.Ceiling((Math.Ceiling(originalPower * (calcAtkBonus + itemBonus) / 100) + Math.Ceiling(originalPower * sameAttrBonus / 100) + Math.Ceiling(originalPower * selectionLoveBonus / 100)) * cost);
+                selectionRolePower = Math.Ceiling((Math.Ceiling(originalPower * (calcAtkBonus + itemBonus) / 100) + Math.Ceiling(originalPower * sameAttrBonus / 100) + Math.Ceiling(originalPower * selectionLoveBonus / 100)) * cost);
                 petitPower = Math.Ceiling(petitAtkAppendBonus * cost);
-                itemPower = Math.Ceiling(originalPower * (selectionRolePower / 100) * cost);
+                itemPower = Math.Ceiling(originalPower * (skillPower / 100) * cost);
 
                 // For basePower 1100 and cost 1.5, the base part is ceil(1650) = 1650. Skill,
                 // selection and petit amounts add on top.
-                totalPower = Math.Ceiling(oneAtkValue * cost) + itemPower + selectionPower + petitPower;
-                skillPower = Math.Ceiling(basePower * cost);
+                totalPower = Math.Ceiling(oneAtkValue * cost) + itemPower + selectionRolePower + petitPower;
+                selectionPower = Math.Ceiling(basePower * cost);
 
-                atkList.Add(item, new PowerInfo() { ID = item, IsMain = true, OriginalPower = Convert.ToInt32(originalPower), Power = Convert.ToInt32(totalPower), BasePower = Convert.ToInt32(oneAtkValue), SelectionPower = Convert.ToInt32(skillPower), PetitPower = Convert.ToInt32(petitPower), SkillPower = Convert.ToInt32(itemPower), BonusEtc = Convert.ToInt32(bonus), BonusSkill = Convert.ToInt32(selectionRolePower), BonusRole = Convert.ToInt32(calcAtkBonus), BonusClub = Convert.ToInt32(selectionLoveBonus), BonusAttr = Convert.ToInt32(sameAttrBonus), BonusItem = Convert.ToInt32(itemBonus) });
+                atkList.Add(item, new PowerInfo() { ID = item, IsMain = true, OriginalPower = Convert.ToInt32(originalPower), Power = Convert.ToInt32(totalPower), BasePower = Convert.ToInt32(oneAtkValue), SelectionPower = Convert.ToInt32(selectionPower), PetitPower = Convert.ToInt32(petitPower), SkillPower = Convert.ToInt32(itemPower), BonusEtc = Convert.ToInt32(bonus), BonusSkill = Convert.ToInt32(skillPower), BonusRole = Convert.ToInt32(calcAtkBonus), BonusClub = Convert.ToInt32(selectionLoveBonus), BonusAttr = Convert.ToInt32(sameAttrBonus), BonusItem = Convert.ToInt32(itemBonus) });
                 total = total + Convert.ToInt32(totalPower);
             }
 
@@ -1397,7 +1393,7 @@ namespace GirlFriendDeck
                 bonus += GetDateBonus(cardRow);
 
                 double originalPower = Convert.ToDouble(cardRow.攻援);
-                double basePower = Convert.ToDouble(Convert.ToDouble(cardRow.攻援) + Math.Ceiling(cardRow.攻援 * bonus / 100));
+                double basePower = Convert.ToDouble(cardRow.攻援) + Math.Ceiling(cardRow.攻援 * bonus / 100);
                 double oneAtkValue = originalPower;
                 double itemPower = 0;
                 double petitPower = 0;
