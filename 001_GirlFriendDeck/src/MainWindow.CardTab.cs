@@ -493,7 +493,7 @@ namespace GirlFriendDeck
                 var nameInfo = e.AddedItems[0] as NameInfo;
                 if (nameInfo != null)
                 {
-                    string wkName = (string)nameInfo.Name;
+                    string wkName = nameInfo.Name;
 
                     // The name must be a key in GirlsList for this lookup to succeed.
                     var girlsRow = GirlFriendDeckCommon.GirlsList[wkName];
@@ -561,7 +561,7 @@ namespace GirlFriendDeck
         {
             if (!isEnabled)
             {
-                // The all-attribute box is unchecked first, so the check at 514 always passes. The
+                // The all-attribute box is unchecked first, so the check below always passes. The
                 // three attribute boxes are then reset from the girl's own attribute.
                 this.ChkCardGirlAllSkill.IsChecked = false;
                 this.ChkCardGirlAllSkill.IsEnabled = false;

@@ -692,7 +692,7 @@ namespace GirlFriendDeck
                         // Computed in double so the width is not truncated; e.g. 45 remaining of
                         // 180 gives (180-45)/180*200 = 150.0. The clamps below keep the width
                         // within 0 to 200 even if CalcNum exceeds MaxCalcNum.
-                        var barLength = (double)(dispArgs.MaxCalcNum - currentCalcNum) / (double)dispArgs.MaxCalcNum * 200;
+                        var barLength = (double)(dispArgs.MaxCalcNum - currentCalcNum) / dispArgs.MaxCalcNum * 200;
                         if (barLength < 0)
                         {
                             barLength = 0;

@@ -481,8 +481,8 @@ namespace GirlFriendDeck
 				}
 				else
 				{
-					var rowView = (DgDeckCards.SelectedItem as DataRowView).Row as DsDeckCard.DeckCardRow;
-					var cardID = rowView.ID;
+					var deckRow = (DgDeckCards.SelectedItem as DataRowView).Row as DsDeckCard.DeckCardRow;
+					var cardID = deckRow.ID;
 					this.AddSelect(cardID, this.dsMainSelect);
 				}
 				LblMainInfo.Content = this.dsMainSelect.Card.Count.ToString();
@@ -532,8 +532,8 @@ namespace GirlFriendDeck
 				}
 				else
 				{
-					var rowView = (DgDeckCards.SelectedItem as DataRowView).Row as DsDeckCard.DeckCardRow;
-					var cardID = rowView.ID;
+					var deckRow = (DgDeckCards.SelectedItem as DataRowView).Row as DsDeckCard.DeckCardRow;
+					var cardID = deckRow.ID;
 					this.AddSelect(cardID, this.dsSubSelect);
 				}
 

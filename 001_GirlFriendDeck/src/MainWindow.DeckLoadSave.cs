@@ -227,17 +227,17 @@ namespace GirlFriendDeck
         {
             if (isTransparency)
             {
-                foreach (KeyValuePair<MainWindowTab, Image> ii in imageList)
+                foreach (KeyValuePair<MainWindowTab, Image> tabImage in imageList)
                 {
-                    ii.Value.Opacity = 0.7;
+                    tabImage.Value.Opacity = 0.7;
                 }
                 this.Background = System.Windows.Media.Brushes.Transparent;
             }
             else
             {
-                foreach (KeyValuePair<MainWindowTab, Image> ii in imageList)
+                foreach (KeyValuePair<MainWindowTab, Image> tabImage in imageList)
                 {
-                    ii.Value.Opacity = 1;
+                    tabImage.Value.Opacity = 1;
                 }
                 // FindResource throws if the key is missing, and the cast gives null if the
                 // resource is not a Brush.

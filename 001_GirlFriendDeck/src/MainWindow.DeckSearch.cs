@@ -217,14 +217,14 @@ namespace GirlFriendDeck
                     {
                         if (GirlFriendDeckCommon.CardsList.ContainsKey(id))
                         {
-                            var r = GirlFriendDeckCommon.CardsList[id];
+                            var card = GirlFriendDeckCommon.CardsList[id];
                             // FirstOrDefault returns null if no display row has this ID, and the
                             // assignment below then throws into the catch, which only logs it.
                             var iDispRow = this.dsDispCard.DispCard.FirstOrDefault(r2 => r2.ID == id);
 
                             // The await resumes on the dispatcher thread, so the row and image
                             // updates below stay on the UI thread.
-                            iDispRow.画像 = await LoadImage(r.画像);
+                            iDispRow.画像 = await LoadImage(card.画像);
 
                             // 既存の行に画像を割り当てる
 

@@ -162,9 +162,9 @@ namespace GirlFriendDeck
 
       //上限
       var upList = new[]{
-        new { Text = TxtPopSearchOwnCardCostUp, Second = "コスト" },
-        new { Text = TxtPopSearchOwnCardAtkUp, Second = "攻援" },
-        new { Text = TxtPopSearchOwnCardDefUp, Second = "守援" },
+        new { Text = TxtPopSearchOwnCardCostUp, Column = "コスト" },
+        new { Text = TxtPopSearchOwnCardAtkUp, Column = "攻援" },
+        new { Text = TxtPopSearchOwnCardDefUp, Column = "守援" },
       };
       for (int i = 0; i < upList.Length; i++)
       {
@@ -178,19 +178,19 @@ namespace GirlFriendDeck
           {
             // t and num are declared inside the loop, so each deferred Where keeps its own pair; a
             // row with a null value compares false and is dropped.
-            rows = rows.Where(r => (r[t.Second] as int?) <= num);
+            rows = rows.Where(r => (r[t.Column] as int?) <= num);
           }
         }
       }
       //下限
-      var ddList = new[]{
-        new { Text = TxtPopSearchOwnCardCostDown, Second = "コスト" },
-        new { Text = TxtPopSearchOwnCardAtkDown, Second = "攻援" },
-        new { Text = TxtPopSearchOwnCardDefDown, Second = "守援" },
+      var downList = new[]{
+        new { Text = TxtPopSearchOwnCardCostDown, Column = "コスト" },
+        new { Text = TxtPopSearchOwnCardAtkDown, Column = "攻援" },
+        new { Text = TxtPopSearchOwnCardDefDown, Column = "守援" },
       };
-      for (int i = 0; i < ddList.Length; i++)
+      for (int i = 0; i < downList.Length; i++)
       {
-        var t = ddList[i];
+        var t = downList[i];
         if (!string.IsNullOrEmpty(t.Text.Text))
         {
           int num = 0;
@@ -198,7 +198,7 @@ namespace GirlFriendDeck
           {
             // A row whose column is null never passes a lower bound, because a lifted comparison
             // with null is false.
-            rows = rows.Where(r => (r[t.Second] as int?) >= num);
+            rows = rows.Where(r => (r[t.Column] as int?) >= num);
           }
         }
       }
@@ -592,7 +592,7 @@ namespace GirlFriendDeck
       // Assumes a row is selected and its ID is present in the shared card list; otherwise this
       // throws.
       var r = (DgCards.SelectedItem as DataRowView).Row as DsDispCard.DispCardRow;
-      DsCards.CardsRow cardRow = GirlFriendDeckCommon.CardsList[r.ID] as DsCards.CardsRow;
+      DsCards.CardsRow cardRow = GirlFriendDeckCommon.CardsList[r.ID];
       //入力エリアに値を入力
       this.CmbCardGirlName.SelectedValue = cardRow.名前;
       // Rarity is stored as text, so it must match a Rare name exactly or Enum.Parse throws.

@@ -238,7 +238,6 @@ namespace GirlFriendDeck
             this.LblTotal.Content = this.currentPower.ToString();
 
 
-            int basePower = 0;
             int adjustPower = 0;
             // House bosses use their own event total; only its adjusted value is displayed.
             if (this.currentDeckCalc.RaidBossType == DeckCalc.RaidBoss.House)
@@ -249,7 +248,7 @@ namespace GirlFriendDeck
             {
                 DeckCalc.GetEventTotal(atkList, out adjustPower);
             }
-            // The label shows the adjusted value for the current boss type, not basePower.
+            // The label shows the adjusted value for the current boss type, not the base power.
             this.LblTotalDisp.Content = adjustPower.ToString();
 
             // 現在のぷちえっち総発揮値
@@ -262,8 +261,8 @@ namespace GirlFriendDeck
             // currentDeckCalc and the totals above as they are.
             DeckCalc deckCalc = new DeckCalc();
 
-            int raidPower, raidPowerNormal, raidPowerSweet, raidPowerCool, raidPowerPop;
-            int basePowerNormal, normalAdjustPower;
+            int raidPowerNormal, raidPowerSweet, raidPowerCool, raidPowerPop;
+            int normalAdjustPower;
             int sweetAdjustPower;
             int coolAdjustPower;
             int popAdjustPower;
@@ -271,7 +270,7 @@ namespace GirlFriendDeck
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Normal;
             // Normal is the baseline that every other boss's difference is taken against, so it
             // must be computed first.
-            raidPower = raidPowerNormal = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
+            raidPowerNormal = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
 
             // いべぽ効果適応前の値(家以外)に丸める
             DeckCalc.GetEventTotal(atkListWk, out normalAdjustPower);
@@ -283,9 +282,8 @@ namespace GirlFriendDeck
             this.LblRaidBossDispNormal.Content = normalAdjustPower;
 
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Sweet;
-            raidPower = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
+            raidPowerSweet = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
             DeckCalc.GetEventTotal(atkListWk, out sweetAdjustPower);
-            raidPowerSweet = raidPower;
 
             // The format "+0;-0" puts a sign on both directions and shows zero as "+0". For
             // example, Sweet 120000 against Normal 100000 shows "120000(+20000)".
@@ -295,9 +293,8 @@ namespace GirlFriendDeck
             this.LblClosedRaidBossInfoSweet.Content = raidPowerSweet;
 
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Cool;
-            raidPower = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
+            raidPowerCool = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
             DeckCalc.GetEventTotal(atkListWk, out coolAdjustPower);
-            raidPowerCool = raidPower;
 
             this.LblRaidBossPowerCool.Content = raidPowerCool + "(" + (raidPowerCool - raidPowerNormal).ToString("+0;-0") + ")";
             this.LblRaidBossDispCool.Content = coolAdjustPower + "(" + (coolAdjustPower - adjustPower).ToString("+0;-0") + ")";
@@ -305,9 +302,8 @@ namespace GirlFriendDeck
             this.LblClosedRaidBossInfoCool.Content = raidPowerCool;
 
             deckCalc.RaidBossType = DeckCalc.RaidBoss.Pop;
-            raidPower = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
+            raidPowerPop = deckCalc.CalcTotalEvent_Raid(mainIDs, subIDs, activeSkillIDs, petitCalc, out atkListWk);
             DeckCalc.GetEventTotal(atkListWk, out popAdjustPower);
-            raidPowerPop = raidPower;
 
             this.LblRaidBossPowerPop.Content = raidPowerPop + "(" + (raidPowerPop - raidPowerNormal).ToString("+0;-0") + ")";
             this.LblRaidBossDispPop.Content = popAdjustPower + "(" + (popAdjustPower - adjustPower).ToString("+0;-0") + ")";

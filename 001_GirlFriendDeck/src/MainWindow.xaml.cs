@@ -219,9 +219,9 @@ namespace GirlFriendDeck
 
 			var deckInfo = DeckManager.GetDeckInfoAll();
 			foreach( var type in Enum.GetValues( typeof( CalcType ) ) ) {
-				var number = deckInfo.FirstOrDefault( r => r.Type == type.ToString() && r.DisplayIndex == 1 );
-				if( number != null ) {
-					editCalcNumber[ (CalcType)type ] = number.Number;
+				var firstDeck = deckInfo.FirstOrDefault( r => r.Type == type.ToString() && r.DisplayIndex == 1 );
+				if( firstDeck != null ) {
+					editCalcNumber[ (CalcType)type ] = firstDeck.Number;
 				}
 			}
 
@@ -419,7 +419,7 @@ namespace GirlFriendDeck
 					if( System.IO.File.Exists( fileName ) ) {
 						this.Dispatcher.BeginInvoke( new Action( () => {
 							SetBackgroundImage( index, new BitmapImage( new Uri( fileName ) ), stretch );
-						} ), DispatcherPriority.Background, (object[])null );
+						} ), DispatcherPriority.Background, null );
 					}
 					else {
 						row.Image = string.Empty;
