@@ -222,7 +222,7 @@ namespace GirlFriendDeck.Controls
         /// behaviour. The base call blocks until the button is released, so the window is
         /// translucent only while it is being dragged.
         /// </summary>
-        public void DragMove()
+        public new void DragMove()
         {
             if (!_isResizing)
             {

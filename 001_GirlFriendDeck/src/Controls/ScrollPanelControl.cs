@@ -362,8 +362,6 @@ namespace GirlFriendDeck.Controls
                 ScrollPanelItem selectedContainer = this.GetSelectedScrollPanelItem();
                 if (selectedContainer != null)
                 {
-                    DependencyObject parentControl = VisualTreeHelper.GetParent(selectedContainer);
-
                     // The old and new content are set before the slide starts so both presenters
                     // are filled when the viewer becomes visible.
                     this.SelectedContentOld = this.oldContent;
@@ -469,8 +467,6 @@ namespace GirlFriendDeck.Controls
                     }
 
                     this.SelectedContentHeader = selectedContainer.Header;
-
-                    var presenter = this.SelectedContentPresenter;
 
                     // A template set on the item wins over the control-wide ContentTemplate and
                     // ContentTemplateSelector.

@@ -4,17 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using StWindow = System.Windows.Window;
-using StClipboard = System.Windows.Clipboard;
-using StMessageBox = System.Windows.MessageBox;
-using StHorizontalAlignment = System.Windows.HorizontalAlignment;
-using StFontWeights = System.Windows.FontWeights;
-using StMessageBoxResult = System.Windows.MessageBoxResult;
-using StApplication = System.Windows.Application;
-using StRectangle = System.Windows.Shapes.Rectangle;
-using WfSaveFileDialog = System.Windows.Forms.SaveFileDialog;
-using WfOpenFileDialog = System.Windows.Forms.OpenFileDialog;
-using WfDialogResult = System.Windows.Forms.DialogResult;
 using GirlFriendDeck;
 using GirlFriendDeck.Controls;
 using GirlFriendDeck.DataSets;
@@ -54,12 +43,12 @@ namespace GirlFriendDeck.Panels
         private void BtnPetitCardCSVLoad_Click(object sender, RoutedEventArgs e)
         {
             //ファイル選択ダイアログの生成
-            WfOpenFileDialog dialog = new WfOpenFileDialog();
+            System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
             // Also accepts .txt files with CSV content.
             dialog.Filter = "CSV(*.csv;*.txt)|*.csv;*.txt";
 
             //ファイル選択・読み込み
-            if (dialog.ShowDialog() == WfDialogResult.OK)
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 //CSVファイル読み込み
                 DsPetitGirls dsPetitGirls = CsvPetitGirls.Load(dialog.FileName);
@@ -70,11 +59,11 @@ namespace GirlFriendDeck.Panels
                     this.dsPetitGirls = dsPetitGirls;
                     //データ保存
                     DataSetManager.SaveData(this.dsPetitGirls);
-                    DialogWindow.Show(StApplication.Current.MainWindow, "CSV読み込み完了", DialogWindow.MessageType.Infomation);
+                    DialogWindow.Show(Application.Current.MainWindow, "CSV読み込み完了", DialogWindow.MessageType.Infomation);
                 }
                 else
                 {
-                    DialogWindow.Show(StApplication.Current.MainWindow, "CSV読み込みエラー", DialogWindow.MessageType.Error);
+                    DialogWindow.Show(Application.Current.MainWindow, "CSV読み込みエラー", DialogWindow.MessageType.Error);
                 }
             }
         }
@@ -87,19 +76,19 @@ namespace GirlFriendDeck.Panels
         private void BtnPetitCardCSVSave_Click(object sender, RoutedEventArgs e)
         {
             //ファイル選択ダイアログの生成
-            var dialog = new WfSaveFileDialog();
+            var dialog = new System.Windows.Forms.SaveFileDialog();
             // The .csv extension is appended when the user types a name without one.
             dialog.AddExtension = true;
             dialog.DefaultExt = "csv";
             dialog.Filter = "CSV|*.csv";
 
             //ファイル選択・保存
-            if (dialog.ShowDialog() == WfDialogResult.OK)
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // Writes the saved petit girls: the panel's rows carry the "(n%)" that Initialize
                 // appends for display, which a later CSV load would keep in the bonus names.
                 CsvPetitGirls.Save(dialog.FileName, DataSetManager.LoadData<DsPetitGirls>());
-                DialogWindow.Show(StApplication.Current.MainWindow, "CSV書き込み完了", DialogWindow.MessageType.Infomation);
+                DialogWindow.Show(Application.Current.MainWindow, "CSV書き込み完了", DialogWindow.MessageType.Infomation);
             }
         }
 
