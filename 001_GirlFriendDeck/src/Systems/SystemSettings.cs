@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace GirlFriendDeck.Systems
 {
-	using Systems = GirlFriendDeck; // CalcCommon lives in GirlFriendDeck
-
 	internal static class SystemSettings
 	{
 		// システム設定のバージョン
@@ -38,55 +36,55 @@ namespace GirlFriendDeck.Systems
 			// Bonus[0] and センバツ[0] are read without a check; only the System table's row count is
 			// checked before this method runs.
 			var BonusRow = dsSystemSetting.Bonus[0];
-			Systems.CalcCommon.SameAttributeBonus = BonusRow.同属性;
-			Systems.CalcCommon.ClubSameBonus = BonusRow.部室;
-			Systems.CalcCommon.ClubItemBonus = BonusRow.備品;
-			Systems.CalcCommon.ClubLeaderBonus = BonusRow.部長;
-			Systems.CalcCommon.ClubSubLeaderBonus = BonusRow.副部長;
-			Systems.CalcCommon.ClubAtkBonus = BonusRow.攻援隊長;
-			Systems.CalcCommon.ClubDefBonus = BonusRow.守援隊長;
+			CalcCommon.SameAttributeBonus = BonusRow.同属性;
+			CalcCommon.ClubSameBonus = BonusRow.部室;
+			CalcCommon.ClubItemBonus = BonusRow.備品;
+			CalcCommon.ClubLeaderBonus = BonusRow.部長;
+			CalcCommon.ClubSubLeaderBonus = BonusRow.副部長;
+			CalcCommon.ClubAtkBonus = BonusRow.攻援隊長;
+			CalcCommon.ClubDefBonus = BonusRow.守援隊長;
 
-			foreach( var reShousinRow in dsSystemSetting.声援 ) {
+			foreach( var seienRow in dsSystemSetting.声援 ) {
 				// 設定値を読み込んで存在チェック
-				GirlFriendDeckCommon.Skills.TryGetValue( reShousinRow.名前, out var skillInfo );
+				GirlFriendDeckCommon.Skills.TryGetValue( seienRow.名前, out var skillInfo );
 				// ある
 				if( skillInfo != null ) {
-					skillInfo.Power = reShousinRow.Power;
-					skillInfo.OwnPower = reShousinRow.自Power;
-					skillInfo.SamePower = reShousinRow.同Power;
-					skillInfo.AllPower = reShousinRow.全属Power;
-					skillInfo.MultiPower = reShousinRow.複属Power;
-					skillInfo.IsAttack = reShousinRow.攻援;
-					skillInfo.IsDefense = reShousinRow.守援;
-					skillInfo.IsDown = reShousinRow.DOWN;
+					skillInfo.Power = seienRow.Power;
+					skillInfo.OwnPower = seienRow.自Power;
+					skillInfo.SamePower = seienRow.同Power;
+					skillInfo.AllPower = seienRow.全属Power;
+					skillInfo.MultiPower = seienRow.複属Power;
+					skillInfo.IsAttack = seienRow.攻援;
+					skillInfo.IsDefense = seienRow.守援;
+					skillInfo.IsDown = seienRow.DOWN;
 				}
 				// 新規だったので追加
 				else {
-					GirlFriendDeckCommon.Skills.Add( reShousinRow.名前, new SkillInfo() {
-						Name = reShousinRow.名前,
-						IsAttack = reShousinRow.攻援,
-						IsDefense = reShousinRow.守援,
-						IsDown = reShousinRow.DOWN,
-						OwnPower = reShousinRow.自Power,
-						SamePower = reShousinRow.同Power,
-						Power = reShousinRow.Power,
-						AllPower = reShousinRow.全属Power,
-						MultiPower = reShousinRow.複属Power
+					GirlFriendDeckCommon.Skills.Add( seienRow.名前, new SkillInfo() {
+						Name = seienRow.名前,
+						IsAttack = seienRow.攻援,
+						IsDefense = seienRow.守援,
+						IsDown = seienRow.DOWN,
+						OwnPower = seienRow.自Power,
+						SamePower = seienRow.同Power,
+						Power = seienRow.Power,
+						AllPower = seienRow.全属Power,
+						MultiPower = seienRow.複属Power
 					} );
 				}
 			}
 
 			var SenbatuRow = dsSystemSetting.センバツ[0];
-			var list = new List<int>();
+			var selectBonus = new List<int>();
 			for( int i = 0; i < 5; i++ ) {
-				list.Add( Convert.ToInt32( SenbatuRow["Lv" + ( i + 1 ).ToString()] ) );
+				selectBonus.Add( Convert.ToInt32( SenbatuRow["Lv" + ( i + 1 ).ToString()] ) );
 			}
 			for( int i = 5; i < 10; i++ ) {
 				// Only levels 1 to 5 come from settings. Levels 6 to 10 are fixed at 3 + i*5,
 				// which gives 28, 33, 38, 43 and 48.
-				list.Add( 3 + ( i ) * 5);
+				selectBonus.Add( 3 + ( i ) * 5);
 			}
-			Systems.CalcCommon.SelectBonus = list;
+			CalcCommon.SelectBonus = selectBonus;
 		}
 
 		// システム設定の作成
@@ -94,34 +92,34 @@ namespace GirlFriendDeck.Systems
 		{
 			var dsSystemSetting = new DsSystemSetting();
 			var Bonus = dsSystemSetting.Bonus.NewBonusRow();
-			Bonus.同属性 = Systems.CalcCommon.SameAttributeBonus;
-			Bonus.部室 = Systems.CalcCommon.ClubSameBonus;
-			Bonus.備品 = Systems.CalcCommon.ClubItemBonus;
-			Bonus.部長 = Systems.CalcCommon.ClubLeaderBonus;
-			Bonus.副部長 = Systems.CalcCommon.ClubSubLeaderBonus;
-			Bonus.攻援隊長 = Systems.CalcCommon.ClubAtkBonus;
-			Bonus.守援隊長 = Systems.CalcCommon.ClubDefBonus;
+			Bonus.同属性 = CalcCommon.SameAttributeBonus;
+			Bonus.部室 = CalcCommon.ClubSameBonus;
+			Bonus.備品 = CalcCommon.ClubItemBonus;
+			Bonus.部長 = CalcCommon.ClubLeaderBonus;
+			Bonus.副部長 = CalcCommon.ClubSubLeaderBonus;
+			Bonus.攻援隊長 = CalcCommon.ClubAtkBonus;
+			Bonus.守援隊長 = CalcCommon.ClubDefBonus;
 			dsSystemSetting.Bonus.AddBonusRow( Bonus );
 
 			foreach( var skillInfo in GirlFriendDeckCommon.Skills.Values ) {
-				var reShousin = dsSystemSetting.声援.New声援Row();
-				reShousin.名前 = skillInfo.Name;
-				reShousin.攻援 = skillInfo.IsAttack;
-				reShousin.守援 = skillInfo.IsDefense;
-				reShousin.DOWN = skillInfo.IsDown;
-				reShousin.Power = skillInfo.Power;
-				reShousin.自Power = skillInfo.OwnPower;
-				reShousin.同Power = skillInfo.SamePower;
-				reShousin.全属Power = skillInfo.AllPower;
-				reShousin.複属Power = skillInfo.MultiPower;
-				dsSystemSetting.声援.Add声援Row( reShousin );
+				var seien = dsSystemSetting.声援.New声援Row();
+				seien.名前 = skillInfo.Name;
+				seien.攻援 = skillInfo.IsAttack;
+				seien.守援 = skillInfo.IsDefense;
+				seien.DOWN = skillInfo.IsDown;
+				seien.Power = skillInfo.Power;
+				seien.自Power = skillInfo.OwnPower;
+				seien.同Power = skillInfo.SamePower;
+				seien.全属Power = skillInfo.AllPower;
+				seien.複属Power = skillInfo.MultiPower;
+				dsSystemSetting.声援.Add声援Row( seien );
 			}
 
 			var Senbatu = dsSystemSetting.センバツ.NewセンバツRow();
 			for( int i = 0; i < 5; i++ ) {
 				// Only the first five SelectBonus entries are saved; this matches the loader,
 				// which rebuilds the rest.
-				Senbatu["Lv" + (i + 1).ToString()] = Systems.CalcCommon.SelectBonus[i];
+				Senbatu["Lv" + (i + 1).ToString()] = CalcCommon.SelectBonus[i];
 			}
 			dsSystemSetting.センバツ.AddセンバツRow( Senbatu );
 
