@@ -352,7 +352,7 @@ namespace GirlFriendDeck
             });
         }
 
-        public static void Save(string fileName, DsPetitGirls dsCards)
+        public static void Save(string fileName, DsPetitGirls dsPetitGirls)
         {
             var columns = new List<string>(new[] {
                 "ID",
@@ -368,7 +368,7 @@ namespace GirlFriendDeck
                 "ボーナス6"
             });
 
-            CsvUtility.Save(fileName, dsCards, columns);
+            CsvUtility.Save(fileName, dsPetitGirls, columns);
         }
     }
 

@@ -443,7 +443,7 @@ namespace GirlFriendDeck
                         var columnRow = exsitRows.FirstOrDefault(c => c.ColumnName == dc.ColumnName);
                         if (columnRow == null && columns.ContainsKey(dc.ColumnName))
                         {
-                            var dg = columns[dc.ColumnName];
+                            var dgColumn = columns[dc.ColumnName];
                             // 追加された項目は設定を追加
                             columnRow = settings.Column.NewColumnRow();
                             columnRow.ColumnName = dc.ColumnName;
@@ -451,7 +451,7 @@ namespace GirlFriendDeck
                             columnRow.Type = currentType;
                             // DisplayIndex is -1 before the grid has laid out its columns. In that
                             // case the position in the Columns collection is used instead.
-                            columnRow.Index = (dg.DisplayIndex < 0) ? dset.Key.Columns.IndexOf(dg) : dg.DisplayIndex;
+                            columnRow.Index = (dgColumn.DisplayIndex < 0) ? dset.Key.Columns.IndexOf(dgColumn) : dgColumn.DisplayIndex;
                             // Keeps saved indexes unique within this grid and type. If existing
                             // rows hold 0,1,2 and the new row takes 1, the old 1 and 2 become 2
                             // and 3.
@@ -464,7 +464,7 @@ namespace GirlFriendDeck
                                 }
                             }
                             columnRow.Width = 100;
-                            columnRow.Visibility = (dg.Visibility == Visibility.Visible);
+                            columnRow.Visibility = (dgColumn.Visibility == Visibility.Visible);
                             // Defaults for new columns: columns starting with 攻 are hidden in the
                             // 守援 layout. Columns starting with 守 are hidden in the 攻援 and イベント
                             // layouts.

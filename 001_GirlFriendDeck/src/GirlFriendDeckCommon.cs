@@ -193,24 +193,24 @@ namespace GirlFriendDeck
 				{
 					if (cardRow.全属性スキル)
 					{
-						power = skillInfo.AllPower + (Convert.ToInt32(cardRow.スキルLv) - 1);
+						power = skillInfo.AllPower + (cardRow.スキルLv - 1);
 					}
 					else if (cardRow.同ガールスキル)
 					{
-						power = skillInfo.SamePower + (Convert.ToInt32(cardRow.スキルLv) - 1);
+						power = skillInfo.SamePower + (cardRow.スキルLv - 1);
 					}
 					else if (cardRow.自身スキル)
 					{
-						power = skillInfo.OwnPower + (Convert.ToInt32(cardRow.スキルLv) - 1);
+						power = skillInfo.OwnPower + (cardRow.スキルLv - 1);
 					}
 					else
 					{
-						power = skillInfo.Power + (Convert.ToInt32(cardRow.スキルLv) - 1);
+						power = skillInfo.Power + (cardRow.スキルLv - 1);
 						// A skill covering exactly two ";"-separated attributes uses MultiPower
 						// instead of Power.
 						if (cardRow.スキル属性.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries).Length == 2)
 						{
-							power = skillInfo.MultiPower + (Convert.ToInt32(cardRow.スキルLv) - 1);
+							power = skillInfo.MultiPower + (cardRow.スキルLv - 1);
 						}
 					}
 				}
@@ -218,11 +218,11 @@ namespace GirlFriendDeck
 				{
 					if (cardRow.全属性スキル)
 					{
-						power = skillInfo.AllPower + (Convert.ToInt32(cardRow.スキルLv) - 1);
+						power = skillInfo.AllPower + (cardRow.スキルLv - 1);
 					}
 					else
 					{
-						power = skillInfo.Power + (Convert.ToInt32(cardRow.スキルLv) - 1);
+						power = skillInfo.Power + (cardRow.スキルLv - 1);
 					}
 				}
 				return power;

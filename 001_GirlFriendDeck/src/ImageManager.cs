@@ -44,11 +44,11 @@ namespace GirlFriendDeck
             }
 
             // 所持していなかったら取得する
-            var sizeH4 = new Size(320, 320);
+            var smallSize = new Size(320, 320);
             // The file is loaded outside the lock so that a slow read does not block other
             // lookups. Two threads may load the same file, and the second check keeps only the
             // first image in the cache.
-            var image = ImageUtility.LoadImage(fileName, ref sizeH4);
+            var image = ImageUtility.LoadImage(fileName, ref smallSize);
             lock (lockObj)
             {
                 if (!smallImageList.ContainsKey(fileName))
