@@ -40,9 +40,9 @@ namespace GirlFriendCommon
             get
             {
                 // This requires the assembly to carry an AssemblyDescriptionAttribute; otherwise
-                // title is null.
-                var title = (AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyDescriptionAttribute));
-                return title.Description;
+                // attribute is null.
+                var attribute = (AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyDescriptionAttribute));
+                return attribute.Description;
             }
         }
     }
